@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using DynamicExpresso;
 using XMIoT.Framework.Settings.Enums;
+using Attribute = XMIoT.Framework.Attribute;
 
 namespace RalvaVik.DerivedColumn
 {
@@ -371,12 +372,12 @@ namespace RalvaVik.DerivedColumn
         {
             switch (type)
             {
-                case XMIoT.Framework.Settings.Enums.Types.System_Int64: return "ToInt64";
-                case XMIoT.Framework.Settings.Enums.Types.System_Boolean: return "ToBoolean";
-                case XMIoT.Framework.Settings.Enums.Types.System_DateTime: return "ToDateTime";
-                case XMIoT.Framework.Settings.Enums.Types.System_Double: return "ToDouble";
-                case XMIoT.Framework.Settings.Enums.Types.System_Int32: return "ToInt32";
-                case XMIoT.Framework.Settings.Enums.Types.System_String: return "ToString";
+                case XMIoT.Framework.Settings.Enums.Types.Long: return "ToInt64";
+                case XMIoT.Framework.Settings.Enums.Types.Boolean: return "ToBoolean";
+                case XMIoT.Framework.Settings.Enums.Types.DateTime: return "ToDateTime";
+                case XMIoT.Framework.Settings.Enums.Types.Double: return "ToDouble";
+                case XMIoT.Framework.Settings.Enums.Types.Int: return "ToInt32";
+                case XMIoT.Framework.Settings.Enums.Types.String: return "ToString";
             }
 
             throw new Exception("Unexpected conversion type " + type.ToString());

@@ -75,13 +75,13 @@ namespace RalvaVik.DerivedColumn
                                     case XMIoT.Framework.Settings.Enums.Types.Long:
                                         row.Add(colName, outcome.ToString().ToInt64());
                                         break;
-                                    case XMIoT.Framework.Settings.Enums.Types.Bool:
+                                    case XMIoT.Framework.Settings.Enums.Types.Boolean:
                                         row.Add(colName, outcome.ToString().ToBoolean());
                                         break;
                                     case XMIoT.Framework.Settings.Enums.Types.DateTime:
                                         row.Add(colName, outcome.ToString().ToDateTime());
                                         break;
-                                    case XMIoT.Framework.Settings.Enums.Types.Decimal:
+                                    case XMIoT.Framework.Settings.Enums.Types.Double:
                                         row.Add(colName, outcome.ToString().ToDouble());
                                         break;
                                     case XMIoT.Framework.Settings.Enums.Types.Int:
@@ -146,13 +146,13 @@ namespace RalvaVik.DerivedColumn
                                     case XMIoT.Framework.Settings.Enums.Types.Long:
                                         row.Add(colName, outcome.ToString().ToInt64());
                                         break;
-                                    case XMIoT.Framework.Settings.Enums.Types.Bool:
+                                    case XMIoT.Framework.Settings.Enums.Types.Boolean:
                                         row.Add(colName, outcome.ToString().ToBoolean());
                                         break;
                                     case XMIoT.Framework.Settings.Enums.Types.DateTime:
                                         row.Add(colName, outcome.ToString().ToDateTime());
                                         break;
-                                    case XMIoT.Framework.Settings.Enums.Types.Decimal:
+                                    case XMIoT.Framework.Settings.Enums.Types.Double:
                                         row.Add(colName, outcome.ToString().ToDouble());
                                         break;
                                     case XMIoT.Framework.Settings.Enums.Types.Int:
@@ -257,11 +257,11 @@ namespace RalvaVik.DerivedColumn
             {
                 case XMIoT.Framework.Settings.Enums.Types.Long:
                     return nullable ? typeof(long?) : typeof(long);
-                case XMIoT.Framework.Settings.Enums.Types.Bool:
+                case XMIoT.Framework.Settings.Enums.Types.Boolean:
                     return nullable ? typeof(bool?) : typeof(bool);
                 case XMIoT.Framework.Settings.Enums.Types.DateTime:
                     return nullable ? typeof(DateTime?) : typeof(DateTime);
-                case XMIoT.Framework.Settings.Enums.Types.Decimal:
+                case XMIoT.Framework.Settings.Enums.Types.Double:
                     return nullable ? typeof(double?) : typeof(double);
                 case XMIoT.Framework.Settings.Enums.Types.Int:
                     return nullable ? typeof(int?) : typeof(int);

@@ -2,6 +2,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Linq;
 using XMIoT.Framework;
 using XMIoT.Framework.Settings;
 using static XMIoT.Framework.Settings.TokenBox;
@@ -200,7 +201,7 @@ namespace RalvaVik.Join
         {
             config = new Configuration { Parameters = parameters };
             Settings settings = Settings.Parse(template);
-            new Populator(parameters, askForValues: true).Populate(settings);
+            new Populator(parameters, true).Populate(settings);
 
             DropDown isContext = (DropDown)settings.Find(IsContextParam);
             bool isContextVal;

@@ -63,7 +63,7 @@ namespace RalvaVik.Recommendation
         {
             var settings = XMIoT.Framework.Settings.Settings.Parse(template);
 
-            new XMIoT.Framework.Settings.Populator(parameters, isSave: true).Populate(settings);
+            new XMIoT.Framework.Settings.Populator(parameters, true).Populate(settings);
 
             var UseConnectionVariablesAttribute = settings.Find("UseConnectionVariables") as XMIoT.Framework.Settings.CheckBox;
             var urlAttribute = settings.Find(ATTRIBUTE_URL) as XMIoT.Framework.Settings.TextBox;

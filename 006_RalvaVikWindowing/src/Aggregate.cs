@@ -165,7 +165,7 @@ namespace RalvaVik.Windowing
                 case "SUM":
                 case "VAR":
                 case "VARP":
-                    type = Types.Numeric;
+                    type = Types.Double;
                     break;
                 case "COUNT":
                 case "COUNTDISTINCT":

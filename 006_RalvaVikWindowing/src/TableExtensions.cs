@@ -90,9 +90,9 @@ namespace RalvaVik.Windowing
                     return typeof(bool?);
                 case Types.DateTime:
                     return typeof(DateTime?);
-                case Types.Numeric:
+                case Types.Double:
                     return typeof(double?);
-                case Types.Integer:
+                case Types.Int:
                     return typeof(int?);
                 case Types.String:
                     return typeof(string);

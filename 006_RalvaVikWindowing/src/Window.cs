@@ -6,6 +6,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using XMIoT.Framework;
 using XMIoT.Framework.Settings;
+using Attribute = XMIoT.Framework.Attribute;
 
 namespace RalvaVik.Windowing
 {
