@@ -139,7 +139,7 @@ namespace RalvaVik.ExpressionParser
                 case Function.Len:
                     ValidateArguments(function, arguments.Length != 1);
                     ValidateArgumentType(function, arguments, Types.String, 0);
-                    Type = Types.String;
+                    Type = Types.Int;
                     break;
                 case Function.Substring:
                     ValidateArguments(function, arguments.Length != 3 && arguments.Length != 2);

@@ -31,12 +31,13 @@ namespace RalvaVik.ExpressionParser
  
         public override object GetValue(Context context, string name)
         {
-            var lVal = Convert.ToDouble(Value.GetValue(context, name));
+            var lVal = Value.GetValue(context, name);
             // Scans the arguments in order and stops at the first match; an empty list gives
-            // false.
+            // false. Numbers compare as numbers, other types by equality.
             for (int i = 0; i < Arguments.Length; i++)
             {
-                if (Convert.ToDouble(Arguments[i].GetValue(context, name)) == lVal)
+                var arg = Arguments[i].GetValue(context, name);
+                if (Value.Type.IsNumeric() ? Convert.ToDouble(arg) == Convert.ToDouble(lVal) : Equals(arg, lVal))
                     return true;
             }
             return false;

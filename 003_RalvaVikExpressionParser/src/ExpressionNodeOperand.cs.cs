@@ -57,9 +57,9 @@ namespace RalvaVik.ExpressionParser
                 {
                     var operand = (Enums.Operand)expression[i];
                     var operandPriority = operand.Priority();
-                    // Strict > keeps the leftmost of several equal-priority operators. For a-b-c,
-                    // that gives a - (b-c), which is right-grouping.
-                    if (operandPriority > splitPriority)
+                    // >= keeps the rightmost of several equal-priority operators. For a-b-c,
+                    // that gives (a-b) - c, which is left-grouping.
+                    if (operandPriority >= splitPriority)
                     {
                         splitIndex = i;
                         splitPriority = operandPriority;

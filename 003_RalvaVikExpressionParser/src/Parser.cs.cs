@@ -111,21 +111,19 @@ namespace RalvaVik.ExpressionParser
                     switch ((Enums.Operand)result.node)
                     {
                         // Between and In take a parenthesised list and wrap the value just parsed
-                        // in place of that value. The list keeps the pre-wrap value node as well,
-                        // so the alternation check in CreateExpressionTree sees a node at an odd
-                        // index.
+                        // in place of that value.
                         case Enums.Operand.Between :
-                            var args = ExtractFunctionArguments(result.index, end);
+                            var args = ExtractFunctionArguments(ParseWhiteSpace(result.index, end), end);
                             index = args.index;
                             var lVal = output[output.Count - 1] as ExpressionNodeBase;
-                            output.Add(new ExpressionNodeBetween(lVal, args.values));
+                            output[output.Count - 1] = new ExpressionNodeBetween(lVal, args.values);
                             break;
  
                         case Enums.Operand.In :
-                            var inArgs = ExtractFunctionArguments(result.index, end);
+                            var inArgs = ExtractFunctionArguments(ParseWhiteSpace(result.index, end), end);
                             index = inArgs.index;
                             var inlVal = output[output.Count - 1] as ExpressionNodeBase;
-                            output.Add(new ExpressionNodeIn(inlVal, inArgs.values));
+                            output[output.Count - 1] = new ExpressionNodeIn(inlVal, inArgs.values);
                             break;
  
                         case Enums.Operand.Like :
