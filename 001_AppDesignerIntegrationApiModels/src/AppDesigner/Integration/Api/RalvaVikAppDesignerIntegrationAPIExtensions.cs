@@ -25,7 +25,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='recommendationIds'>
             /// </param>
-        public static IList<Models.Recommendation> GetRecommendationCategories(this IXMProAppDesignerIntegrationAPI operations, IList<long?> recommendationIds = default(IList<long?>))
+        public static IList<Models.Recommendation> GetRecommendationCategories(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> recommendationIds = default(IList<long?>))
         {
             // GetAwaiter().GetResult() blocks the calling thread until the request finishes. It
             // rethrows the original exception rather than wrapping it in an AggregateException, so
@@ -49,7 +49,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Recommendation>> GetRecommendationCategoriesAsync(this IXMProAppDesignerIntegrationAPI operations, IList<long?> recommendationIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Recommendation>> GetRecommendationCategoriesAsync(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> recommendationIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
         {
             // ConfigureAwait(false) lets the continuation run on any pool thread instead of the
             // caller's synchronization context. The blocking wrappers depend on this: they wait on
@@ -80,7 +80,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='version'>
             /// </param>
-        public static IList<Models.Rule> GetAllRecommendations(this IXMProAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), IList<long?> ruleIds = default(IList<long?>), int? status = default(int?), long? version = default(long?))
+        public static IList<Models.Rule> GetAllRecommendations(this IRalvaVikAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), IList<long?> ruleIds = default(IList<long?>), int? status = default(int?), long? version = default(long?))
         {
             // Blocks until the call completes. The four filters are passed in the same order as
             // the async method declares them, so reordering parameters in one signature means
@@ -108,7 +108,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Rule>> GetAllRecommendationsAsync(this IXMProAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), IList<long?> ruleIds = default(IList<long?>), int? status = default(int?), long? version = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Rule>> GetAllRecommendationsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), IList<long?> ruleIds = default(IList<long?>), int? status = default(int?), long? version = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // The null argument is the custom-headers dictionary, so this wrapper never adds
             // headers. Callers that need extra headers must call the WithHttpMessages method
@@ -134,7 +134,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='recommendationId'>
             /// </param>
-        public static IList<Models.Rule> GetRecommendationsWithLikeFields(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), long? recommendationId = default(long?))
+        public static IList<Models.Rule> GetRecommendationsWithLikeFields(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), long? recommendationId = default(long?))
         {
             // Blocking form of GetRecommendationsWithLikeFieldsAsync. Both filters default to null
             // and are forwarded unchanged.
@@ -157,7 +157,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Rule>> GetRecommendationsWithLikeFieldsAsync(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), long? recommendationId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Rule>> GetRecommendationsWithLikeFieldsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), long? recommendationId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // ruleId comes before recommendationId here, the reverse of several other methods, so
             // positional callers must keep that order.
@@ -180,7 +180,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='streamObjectID'>
             /// </param>
-        public static IList<Models.Rule> GetRecommendations(this IXMProAppDesignerIntegrationAPI operations, long? streamObjectID = default(long?))
+        public static IList<Models.Rule> GetRecommendations(this IRalvaVikAppDesignerIntegrationAPI operations, long? streamObjectID = default(long?))
         {
             // A null streamObjectID is forwarded as null. This wrapper gives no meaning to an
             // absent value.
@@ -201,7 +201,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Rule>> GetRecommendationsAsync(this IXMProAppDesignerIntegrationAPI operations, long? streamObjectID = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Rule>> GetRecommendationsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? streamObjectID = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // The null argument means no custom headers. Cancellation flows only through
             // cancellationToken.
@@ -227,7 +227,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='recommendationVersion'>
             /// </param>
-        public static IList<Models.RecommendationVariable> GetRecommendationVariables(this IXMProAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?))
+        public static IList<Models.RecommendationVariable> GetRecommendationVariables(this IRalvaVikAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?))
         {
             // Blocks the caller. recommendationId and recommendationVersion are forwarded in that
             // order.
@@ -251,7 +251,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.RecommendationVariable>> GetRecommendationVariablesAsync(this IXMProAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.RecommendationVariable>> GetRecommendationVariablesAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // The ID comes before the version, matching the blocking overload above.
             using (var _result = await operations.GetRecommendationVariablesWithHttpMessagesAsync(recommendationId, recommendationVersion, null, cancellationToken).ConfigureAwait(false))
@@ -282,7 +282,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='filter'>
             /// </param>
-        public static IList<Models.RecommendationAlert> GetRecommendationAlerts(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), bool? resolved = default(bool?), string entityId = default(string), int? lastXDays = default(int?), string filter = default(string))
+        public static IList<Models.RecommendationAlert> GetRecommendationAlerts(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), bool? resolved = default(bool?), string entityId = default(string), int? lastXDays = default(int?), string filter = default(string))
         {
             // Forwards all five filters unchanged. The sync overload offers no cancellation.
             return operations.GetRecommendationAlertsAsync(ruleIds, resolved, entityId, lastXDays, filter).GetAwaiter().GetResult();
@@ -311,7 +311,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.RecommendationAlert>> GetRecommendationAlertsAsync(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), bool? resolved = default(bool?), string entityId = default(string), int? lastXDays = default(int?), string filter = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.RecommendationAlert>> GetRecommendationAlertsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), bool? resolved = default(bool?), string entityId = default(string), int? lastXDays = default(int?), string filter = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             // The argument order is ruleIds, resolved, entityId, lastXDays, filter, then headers
             // (null), then token. Adding a parameter means keeping the null headers slot just
@@ -336,7 +336,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='ruleId'>
             /// </param>
-        public static IList<Models.Field> GetFields(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?))
+        public static IList<Models.Field> GetFields(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?))
         {
             // Blocking call for the fields of a single rule.
             return operations.GetFieldsAsync(ruleId).GetAwaiter().GetResult();
@@ -357,7 +357,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Field>> GetFieldsAsync(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Field>> GetFieldsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // No headers are added. The token is the only way to abort the request.
             using (var _result = await operations.GetFieldsWithHttpMessagesAsync(ruleId, null, cancellationToken).ConfigureAwait(false))
@@ -379,7 +379,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='ruleId'>
             /// </param>
-        public static IList<Models.Control> GetControls(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?))
+        public static IList<Models.Control> GetControls(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?))
         {
             // Blocking call. The result type is the same Control model that GetFormFields and
             // GetRuleFormControls return.
@@ -400,7 +400,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Control>> GetControlsAsync(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Control>> GetControlsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Same shape as the other single-ID lookups. A null ruleId is not rejected here.
             using (var _result = await operations.GetControlsWithHttpMessagesAsync(ruleId, null, cancellationToken).ConfigureAwait(false))
@@ -423,7 +423,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='formVersion'>
             /// </param>
-        public static IList<Models.Control> GetFormFields(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?))
+        public static IList<Models.Control> GetFormFields(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?))
         {
             // Blocks on the async form. formId and formVersion are both optional and default to
             // null.
@@ -446,7 +446,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Control>> GetFormFieldsAsync(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Control>> GetFormFieldsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // formId comes before formVersion. Swapping them would compile without error, because
             // both are long?.
@@ -472,7 +472,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='body'>
             /// </param>
-        public static Models.TriggerRecommendationAlertResponse TriggerRecommendationAlert(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string), string body = default(string))
+        public static Models.TriggerRecommendationAlertResponse TriggerRecommendationAlert(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string), string body = default(string))
         {
             // Blocks until the alert is created. Exceptions from the request surface unwrapped.
             return operations.TriggerRecommendationAlertAsync(ruleId, entityId, body).GetAwaiter().GetResult();
@@ -496,7 +496,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<Models.TriggerRecommendationAlertResponse> TriggerRecommendationAlertAsync(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<Models.TriggerRecommendationAlertResponse> TriggerRecommendationAlertAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             // body is a string and is passed through as is. Any serialization of its contents is
             // the caller's job, not this wrapper's.
@@ -522,7 +522,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='body'>
             /// </param>
         [System.Obsolete("This operation is deprecated. Please do not use it any longer.")]
-        public static void UpdateRecommendationAlert(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string))
+        public static void UpdateRecommendationAlert(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string))
         {
             // The Obsolete attribute produces a compiler warning at every call site. Callers in
             // this file that use it would need the same attribute or a suppression.
@@ -546,7 +546,7 @@ namespace AppDesigner.Integration.Api
             /// The cancellation token.
             /// </param>
         [System.Obsolete("This operation is deprecated. Please do not use it any longer.")]
-        public static async Task UpdateRecommendationAlertAsync(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task UpdateRecommendationAlertAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             (await operations.UpdateRecommendationAlertWithHttpMessagesAsync(alertId, body, null, cancellationToken).ConfigureAwait(false)).Dispose();
         }
@@ -563,7 +563,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='body'>
             /// </param>
-        public static void UpdateRecommendationAlertFields(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string))
+        public static void UpdateRecommendationAlertFields(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string))
         {
             // Blocking call with no return value. A failed request still throws, because GetResult
             // rethrows.
@@ -585,7 +585,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task UpdateRecommendationAlertFieldsAsync(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task UpdateRecommendationAlertFieldsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             (await operations.UpdateRecommendationAlertFieldsWithHttpMessagesAsync(alertId, body, null, cancellationToken).ConfigureAwait(false)).Dispose();
         }
@@ -604,7 +604,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='helpful'>
             /// </param>
-        public static bool? UpdateRecomAlert(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), string comments = default(string), bool? helpful = default(bool?))
+        public static bool? UpdateRecomAlert(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), string comments = default(string), bool? helpful = default(bool?))
         {
             // Returns bool?, so a null body is passed back as null rather than false.
             return operations.UpdateRecomAlertAsync(alertId, comments, helpful).GetAwaiter().GetResult();
@@ -627,7 +627,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<bool?> UpdateRecomAlertAsync(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), string comments = default(string), bool? helpful = default(bool?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<bool?> UpdateRecomAlertAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), string comments = default(string), bool? helpful = default(bool?), CancellationToken cancellationToken = default(CancellationToken))
         {
             using (var _result = await operations.UpdateRecomAlertWithHttpMessagesAsync(alertId, comments, helpful, null, cancellationToken).ConfigureAwait(false))
             {
@@ -648,7 +648,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='alertId'>
             /// </param>
-        public static IDictionary<string, string> GetRecommendationAlertValues(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?))
+        public static IDictionary<string, string> GetRecommendationAlertValues(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?))
         {
             // Blocking call for the alert's key/value pairs.
             return operations.GetRecommendationAlertValuesAsync(alertId).GetAwaiter().GetResult();
@@ -668,7 +668,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IDictionary<string, string>> GetRecommendationAlertValuesAsync(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IDictionary<string, string>> GetRecommendationAlertValuesAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // No headers are added. The token cancels the request.
             using (var _result = await operations.GetRecommendationAlertValuesWithHttpMessagesAsync(alertId, null, cancellationToken).ConfigureAwait(false))
@@ -691,7 +691,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='entityId'>
             /// </param>
-        public static bool? ResolveRecommendation(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string))
+        public static bool? ResolveRecommendation(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string))
         {
             // Returns bool?. Null is not turned into false.
             return operations.ResolveRecommendationAsync(ruleId, entityId).GetAwaiter().GetResult();
@@ -712,7 +712,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<bool?> ResolveRecommendationAsync(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<bool?> ResolveRecommendationAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), string entityId = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             // ruleId is a long? and entityId a string. Both are forwarded unchanged.
             using (var _result = await operations.ResolveRecommendationWithHttpMessagesAsync(ruleId, entityId, null, cancellationToken).ConfigureAwait(false))
@@ -732,7 +732,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='alertId'>
             /// </param>
-        public static bool? ResolveRecommendationAlert(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?))
+        public static bool? ResolveRecommendationAlert(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?))
         {
             // Blocking form that resolves by alertId alone.
             return operations.ResolveRecommendationAlertAsync(alertId).GetAwaiter().GetResult();
@@ -751,7 +751,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<bool?> ResolveRecommendationAlertAsync(this IXMProAppDesignerIntegrationAPI operations, long? alertId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<bool?> ResolveRecommendationAlertAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? alertId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Same pattern: no headers, and the caller's token is passed through.
             using (var _result = await operations.ResolveRecommendationAlertWithHttpMessagesAsync(alertId, null, cancellationToken).ConfigureAwait(false))
@@ -770,7 +770,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='operations'>
             /// The operations group for this extension method.
             /// </param>
-        public static IList<Models.Recommendation> GetRecommendationsWithForms(this IXMProAppDesignerIntegrationAPI operations)
+        public static IList<Models.Recommendation> GetRecommendationsWithForms(this IRalvaVikAppDesignerIntegrationAPI operations)
         {
             // Takes no arguments apart from the client, so the only difference between overloads
             // is the token.
@@ -789,7 +789,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Recommendation>> GetRecommendationsWithFormsAsync(this IXMProAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Recommendation>> GetRecommendationsWithFormsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
         {
             // Both arguments are fixed: null headers and the caller's token.
             using (var _result = await operations.GetRecommendationsWithFormsWithHttpMessagesAsync(null, cancellationToken).ConfigureAwait(false))
@@ -810,7 +810,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='formId'>
             /// </param>
-        public static IList<Models.Recommendation> GetRecommendationsWithFormId(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?))
+        public static IList<Models.Recommendation> GetRecommendationsWithFormId(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?))
         {
             // Blocking call, filtered by formId.
             return operations.GetRecommendationsWithFormIdAsync(formId).GetAwaiter().GetResult();
@@ -830,7 +830,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Recommendation>> GetRecommendationsWithFormIdAsync(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Recommendation>> GetRecommendationsWithFormIdAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // A null formId is forwarded, not rejected.
             using (var _result = await operations.GetRecommendationsWithFormIdWithHttpMessagesAsync(formId, null, cancellationToken).ConfigureAwait(false))
@@ -852,7 +852,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='recId'>
             /// </param>
-        public static IList<Models.RecommendationVersion> GetRecommendationVersionsWithForms(this IXMProAppDesignerIntegrationAPI operations, long? recId = default(long?))
+        public static IList<Models.RecommendationVersion> GetRecommendationVersionsWithForms(this IRalvaVikAppDesignerIntegrationAPI operations, long? recId = default(long?))
         {
             // Blocking call keyed by recId.
             return operations.GetRecommendationVersionsWithFormsAsync(recId).GetAwaiter().GetResult();
@@ -873,7 +873,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.RecommendationVersion>> GetRecommendationVersionsWithFormsAsync(this IXMProAppDesignerIntegrationAPI operations, long? recId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.RecommendationVersion>> GetRecommendationVersionsWithFormsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? recId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // recId is forwarded unchanged with no headers.
             using (var _result = await operations.GetRecommendationVersionsWithFormsWithHttpMessagesAsync(recId, null, cancellationToken).ConfigureAwait(false))
@@ -896,7 +896,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='recVersion'>
             /// </param>
-        public static IList<Models.Rule> GetRulesWithForms(this IXMProAppDesignerIntegrationAPI operations, long? recId = default(long?), long? recVersion = default(long?))
+        public static IList<Models.Rule> GetRulesWithForms(this IRalvaVikAppDesignerIntegrationAPI operations, long? recId = default(long?), long? recVersion = default(long?))
         {
             // recId comes before recVersion. Both are long?, so a swap would not be caught at
             // compile time.
@@ -919,7 +919,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Rule>> GetRulesWithFormsAsync(this IXMProAppDesignerIntegrationAPI operations, long? recId = default(long?), long? recVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Rule>> GetRulesWithFormsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? recId = default(long?), long? recVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Passed in the declared order, then null headers, then the token.
             using (var _result = await operations.GetRulesWithFormsWithHttpMessagesAsync(recId, recVersion, null, cancellationToken).ConfigureAwait(false))
@@ -941,7 +941,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='formVersion'>
             /// </param>
-        public static IList<Models.Rule> RulesByForm(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?))
+        public static IList<Models.Rule> RulesByForm(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?))
         {
             // Blocking call keyed by form ID and version.
             return operations.RulesByFormAsync(formId, formVersion).GetAwaiter().GetResult();
@@ -962,7 +962,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Rule>> RulesByFormAsync(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Rule>> RulesByFormAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // formId comes before formVersion, as in GetFormFields.
             using (var _result = await operations.RulesByFormWithHttpMessagesAsync(formId, formVersion, null, cancellationToken).ConfigureAwait(false))
@@ -981,7 +981,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='operations'>
             /// The operations group for this extension method.
             /// </param>
-        public static IList<Models.Form> GetForms(this IXMProAppDesignerIntegrationAPI operations)
+        public static IList<Models.Form> GetForms(this IRalvaVikAppDesignerIntegrationAPI operations)
         {
             // Blocking call with no filters.
             return operations.GetFormsAsync().GetAwaiter().GetResult();
@@ -999,7 +999,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Form>> GetFormsAsync(this IXMProAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Form>> GetFormsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
         {
             // Only the token varies between calls.
             using (var _result = await operations.GetFormsWithHttpMessagesAsync(null, cancellationToken).ConfigureAwait(false))
@@ -1020,7 +1020,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='formId'>
             /// </param>
-        public static IList<Models.FormVersion> GetFormVersions(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?))
+        public static IList<Models.FormVersion> GetFormVersions(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?))
         {
             // Blocking call keyed by formId.
             return operations.GetFormVersionsAsync(formId).GetAwaiter().GetResult();
@@ -1040,7 +1040,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.FormVersion>> GetFormVersionsAsync(this IXMProAppDesignerIntegrationAPI operations, long? formId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.FormVersion>> GetFormVersionsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? formId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // A null formId is forwarded as is.
             using (var _result = await operations.GetFormVersionsWithHttpMessagesAsync(formId, null, cancellationToken).ConfigureAwait(false))
@@ -1075,7 +1075,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='checkpoint'>
             /// </param>
-        public static IList<Models.ActionRequest> GetActionRequests(this IXMProAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?), long? ruleId = default(long?), IList<long?> recommendationIds = default(IList<long?>), long? formId = default(long?), IList<long?> recommendationVersions = default(IList<long?>), IList<long?> ruleIds = default(IList<long?>), long? checkpoint = default(long?))
+        public static IList<Models.ActionRequest> GetActionRequests(this IRalvaVikAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?), long? ruleId = default(long?), IList<long?> recommendationIds = default(IList<long?>), long? formId = default(long?), IList<long?> recommendationVersions = default(IList<long?>), IList<long?> ruleIds = default(IList<long?>), long? checkpoint = default(long?))
         {
             // Eight optional filters are forwarded positionally. Several share the type long? or
             // IList<long?>, so reordering them would compile silently and send the wrong values.
@@ -1110,7 +1110,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.ActionRequest>> GetActionRequestsAsync(this IXMProAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?), long? ruleId = default(long?), IList<long?> recommendationIds = default(IList<long?>), long? formId = default(long?), IList<long?> recommendationVersions = default(IList<long?>), IList<long?> ruleIds = default(IList<long?>), long? checkpoint = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.ActionRequest>> GetActionRequestsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? recommendationId = default(long?), long? recommendationVersion = default(long?), long? ruleId = default(long?), IList<long?> recommendationIds = default(IList<long?>), long? formId = default(long?), IList<long?> recommendationVersions = default(IList<long?>), IList<long?> ruleIds = default(IList<long?>), long? checkpoint = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // The order is recommendationId, recommendationVersion, ruleId, recommendationIds,
             // formId, recommendationVersions, ruleIds, checkpoint. The null headers and the token
@@ -1133,7 +1133,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='ruleId'>
             /// </param>
-        public static IList<Models.Control> GetRuleFormControls(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?))
+        public static IList<Models.Control> GetRuleFormControls(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?))
         {
             // Blocking call. Same shape and result type as GetControls.
             return operations.GetRuleFormControlsAsync(ruleId).GetAwaiter().GetResult();
@@ -1153,7 +1153,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Control>> GetRuleFormControlsAsync(this IXMProAppDesignerIntegrationAPI operations, long? ruleId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Control>> GetRuleFormControlsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? ruleId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // No headers are added. The token is passed through.
             using (var _result = await operations.GetRuleFormControlsWithHttpMessagesAsync(ruleId, null, cancellationToken).ConfigureAwait(false))
@@ -1173,7 +1173,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='actionId'>
             /// </param>
-        public static void CloseActionRequest(this IXMProAppDesignerIntegrationAPI operations, long? actionId = default(long?))
+        public static void CloseActionRequest(this IRalvaVikAppDesignerIntegrationAPI operations, long? actionId = default(long?))
         {
             // Blocking call with no result. A request failure surfaces as the original exception.
             operations.CloseActionRequestAsync(actionId).GetAwaiter().GetResult();
@@ -1192,7 +1192,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task CloseActionRequestAsync(this IXMProAppDesignerIntegrationAPI operations, long? actionId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task CloseActionRequestAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? actionId = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             (await operations.CloseActionRequestWithHttpMessagesAsync(actionId, null, cancellationToken).ConfigureAwait(false)).Dispose();
         }
@@ -1213,7 +1213,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='body'>
             /// </param>
-        public static void PublishToConnection(this IXMProAppDesignerIntegrationAPI operations, long? connectionId = default(long?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>))
+        public static void PublishToConnection(this IRalvaVikAppDesignerIntegrationAPI operations, long? connectionId = default(long?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>))
         {
             // Blocks until publishing completes. body is a list of Change models forwarded without
             // copying or validation here.
@@ -1239,7 +1239,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task PublishToConnectionAsync(this IXMProAppDesignerIntegrationAPI operations, long? connectionId = default(long?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task PublishToConnectionAsync(this IRalvaVikAppDesignerIntegrationAPI operations, long? connectionId = default(long?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>), CancellationToken cancellationToken = default(CancellationToken))
         {
             (await operations.PublishToConnectionWithHttpMessagesAsync(connectionId, entityName, options, body, null, cancellationToken).ConfigureAwait(false)).Dispose();
         }
@@ -1262,7 +1262,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='body'>
             /// </param>
-        public static void PublishToConnector(this IXMProAppDesignerIntegrationAPI operations, System.Guid? connectorId = default(System.Guid?), double? connectorVersion = default(double?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>))
+        public static void PublishToConnector(this IRalvaVikAppDesignerIntegrationAPI operations, System.Guid? connectorId = default(System.Guid?), double? connectorVersion = default(double?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>))
         {
             // connectorId is a Guid? and connectorVersion a double?. Both are forwarded unchanged
             // to the async form.
@@ -1290,7 +1290,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task PublishToConnectorAsync(this IXMProAppDesignerIntegrationAPI operations, System.Guid? connectorId = default(System.Guid?), double? connectorVersion = default(double?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task PublishToConnectorAsync(this IRalvaVikAppDesignerIntegrationAPI operations, System.Guid? connectorId = default(System.Guid?), double? connectorVersion = default(double?), string entityName = default(string), string options = default(string), IList<Models.Change> body = default(IList<Models.Change>), CancellationToken cancellationToken = default(CancellationToken))
         {
             (await operations.PublishToConnectorWithHttpMessagesAsync(connectorId, connectorVersion, entityName, options, body, null, cancellationToken).ConfigureAwait(false)).Dispose();
         }
@@ -1315,7 +1315,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='body'>
             /// </param>
-        public static void ReceiveLiveData(this IXMProAppDesignerIntegrationAPI operations, string entityField = default(string), bool? flushCache = default(bool?), int? cacheSize = default(int?), bool? cachePerEntity = default(bool?), string body = default(string))
+        public static void ReceiveLiveData(this IRalvaVikAppDesignerIntegrationAPI operations, string entityField = default(string), bool? flushCache = default(bool?), int? cacheSize = default(int?), bool? cachePerEntity = default(bool?), string body = default(string))
         {
             // Blocks until the call completes. flushCache, cacheSize and cachePerEntity are passed
             // through without range checks, so a zero or negative cacheSize is not rejected here.
@@ -1345,7 +1345,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task ReceiveLiveDataAsync(this IXMProAppDesignerIntegrationAPI operations, string entityField = default(string), bool? flushCache = default(bool?), int? cacheSize = default(int?), bool? cachePerEntity = default(bool?), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task ReceiveLiveDataAsync(this IRalvaVikAppDesignerIntegrationAPI operations, string entityField = default(string), bool? flushCache = default(bool?), int? cacheSize = default(int?), bool? cachePerEntity = default(bool?), string body = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             (await operations.ReceiveLiveDataWithHttpMessagesAsync(entityField, flushCache, cacheSize, cachePerEntity, body, null, cancellationToken).ConfigureAwait(false)).Dispose();
         }
@@ -1359,7 +1359,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='operations'>
             /// The operations group for this extension method.
             /// </param>
-        public static IList<Models.Application> GetPublishedApplications(this IXMProAppDesignerIntegrationAPI operations)
+        public static IList<Models.Application> GetPublishedApplications(this IRalvaVikAppDesignerIntegrationAPI operations)
         {
             // Blocking call with no filters.
             return operations.GetPublishedApplicationsAsync().GetAwaiter().GetResult();
@@ -1377,7 +1377,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Application>> GetPublishedApplicationsAsync(this IXMProAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Application>> GetPublishedApplicationsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
         {
             // Only the token varies.
             using (var _result = await operations.GetPublishedApplicationsWithHttpMessagesAsync(null, cancellationToken).ConfigureAwait(false))
@@ -1397,7 +1397,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='operations'>
             /// The operations group for this extension method.
             /// </param>
-        public static IList<Models.Application> GetFavouriteApplications(this IXMProAppDesignerIntegrationAPI operations)
+        public static IList<Models.Application> GetFavouriteApplications(this IRalvaVikAppDesignerIntegrationAPI operations)
         {
             // Blocking call with no filters.
             return operations.GetFavouriteApplicationsAsync().GetAwaiter().GetResult();
@@ -1416,7 +1416,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.Application>> GetFavouriteApplicationsAsync(this IXMProAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.Application>> GetFavouriteApplicationsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, CancellationToken cancellationToken = default(CancellationToken))
         {
             // Only the token varies.
             using (var _result = await operations.GetFavouriteApplicationsWithHttpMessagesAsync(null, cancellationToken).ConfigureAwait(false))
@@ -1454,7 +1454,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='filter'>
             /// </param>
-        public static IList<Models.IntegrationCountRecommendation> GetMetrics(this IXMProAppDesignerIntegrationAPI operations, int? groupby = 0, string filter = default(string))
+        public static IList<Models.IntegrationCountRecommendation> GetMetrics(this IRalvaVikAppDesignerIntegrationAPI operations, int? groupby = 0, string filter = default(string))
         {
             // groupby defaults to 0 rather than null, so omitting it sends 0 instead of leaving
             // the value out. Per the parameter docs, 0 is None.
@@ -1492,7 +1492,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.IntegrationCountRecommendation>> GetMetricsAsync(this IXMProAppDesignerIntegrationAPI operations, int? groupby = 0, string filter = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.IntegrationCountRecommendation>> GetMetricsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, int? groupby = 0, string filter = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             // groupby and filter are forwarded unchanged. The default of 0 comes from the
             // signature, not from this call.
@@ -1546,7 +1546,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='filter'>
             /// Filter
             /// </param>
-        public static IList<Models.RecommendationMetricsTrendResponse> GetMetricsTrend(this IXMProAppDesignerIntegrationAPI operations, int? groupby = 0, int? numberOfDays = 7, string filter = default(string))
+        public static IList<Models.RecommendationMetricsTrendResponse> GetMetricsTrend(this IRalvaVikAppDesignerIntegrationAPI operations, int? groupby = 0, int? numberOfDays = 7, string filter = default(string))
         {
             // groupby defaults to 0 and numberOfDays to 7. Those values are sent when the caller
             // omits them, and an explicit null overrides them.
@@ -1598,7 +1598,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.RecommendationMetricsTrendResponse>> GetMetricsTrendAsync(this IXMProAppDesignerIntegrationAPI operations, int? groupby = 0, int? numberOfDays = 7, string filter = default(string), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.RecommendationMetricsTrendResponse>> GetMetricsTrendAsync(this IRalvaVikAppDesignerIntegrationAPI operations, int? groupby = 0, int? numberOfDays = 7, string filter = default(string), CancellationToken cancellationToken = default(CancellationToken))
         {
             // numberOfDays is forwarded without bounds checking, so a zero or negative value
             // reaches the request as is.
@@ -1636,7 +1636,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='ruleIds'>
             /// Filters specified rules
             /// </param>
-        public static IList<Models.AlertMetrics> GetAlertMetrics(this IXMProAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), int? numOfPeriods = default(int?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
+        public static IList<Models.AlertMetrics> GetAlertMetrics(this IRalvaVikAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), int? numOfPeriods = default(int?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
         {
             // Six optional filters are forwarded positionally. preFilter and filter are both
             // strings, so swapping them would compile.
@@ -1673,7 +1673,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.AlertMetrics>> GetAlertMetricsAsync(this IXMProAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), int? numOfPeriods = default(int?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.AlertMetrics>> GetAlertMetricsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), int? numOfPeriods = default(int?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
         {
             // The order is groupByEntity, periodLength, numOfPeriods, preFilter, filter, ruleIds,
             // then null headers and the token.
@@ -1711,7 +1711,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='ruleIds'>
             /// Filters specified rules
             /// </param>
-        public static IList<Models.PeriodAlertMetrics> GetPeriodAlertMetrics(this IXMProAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), System.DateTime? startTime = default(System.DateTime?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
+        public static IList<Models.PeriodAlertMetrics> GetPeriodAlertMetrics(this IRalvaVikAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), System.DateTime? startTime = default(System.DateTime?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
         {
             // startTime is a DateTime? passed without conversion. Per the parameter docs it should
             // already be in UTC.
@@ -1748,7 +1748,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.PeriodAlertMetrics>> GetPeriodAlertMetricsAsync(this IXMProAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), System.DateTime? startTime = default(System.DateTime?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.PeriodAlertMetrics>> GetPeriodAlertMetricsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), int? periodLength = default(int?), System.DateTime? startTime = default(System.DateTime?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
         {
             // periodLength is forwarded as is. Its unit here is documented as minutes, while
             // GetAlertMetrics documents periods per day.
@@ -1780,7 +1780,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='ruleIds'>
             /// Filters specified rules
             /// </param>
-        public static IList<Models.OpenAlerts> GetOpenAlerts(this IXMProAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
+        public static IList<Models.OpenAlerts> GetOpenAlerts(this IRalvaVikAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
         {
             // Blocking call. preFilter and filter are both strings and must not be swapped.
             return operations.GetOpenAlertsAsync(groupByEntity, preFilter, filter, ruleIds).GetAwaiter().GetResult();
@@ -1810,7 +1810,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.OpenAlerts>> GetOpenAlertsAsync(this IXMProAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.OpenAlerts>> GetOpenAlertsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, bool? groupByEntity = default(bool?), string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Forwarded in declared order with null headers.
             using (var _result = await operations.GetOpenAlertsWithHttpMessagesAsync(groupByEntity, preFilter, filter, ruleIds, null, cancellationToken).ConfigureAwait(false))
@@ -1837,7 +1837,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='ruleIds'>
             /// Filters specified rules
             /// </param>
-        public static IList<Models.OpenAlertsAggregate> GetOpenAlertsAggregate(this IXMProAppDesignerIntegrationAPI operations, string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
+        public static IList<Models.OpenAlertsAggregate> GetOpenAlertsAggregate(this IRalvaVikAppDesignerIntegrationAPI operations, string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
         {
             // Blocking call with three optional filters.
             return operations.GetOpenAlertsAggregateAsync(preFilter, filter, ruleIds).GetAwaiter().GetResult();
@@ -1863,7 +1863,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.OpenAlertsAggregate>> GetOpenAlertsAggregateAsync(this IXMProAppDesignerIntegrationAPI operations, string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.OpenAlertsAggregate>> GetOpenAlertsAggregateAsync(this IRalvaVikAppDesignerIntegrationAPI operations, string preFilter = default(string), string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
         {
             // preFilter comes before filter, then ruleIds.
             using (var _result = await operations.GetOpenAlertsAggregateWithHttpMessagesAsync(preFilter, filter, ruleIds, null, cancellationToken).ConfigureAwait(false))
@@ -1886,7 +1886,7 @@ namespace AppDesigner.Integration.Api
             /// </param>
             /// <param name='ruleIds'>
             /// </param>
-        public static IList<Models.RecommendationAlert> RecommendationAlerts(this IXMProAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
+        public static IList<Models.RecommendationAlert> RecommendationAlerts(this IRalvaVikAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
         {
             // filter comes before ruleIds here, the reverse of RecommendationsWithFormValues.
             return operations.RecommendationAlertsAsync(filter, ruleIds).GetAwaiter().GetResult();
@@ -1908,7 +1908,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.RecommendationAlert>> RecommendationAlertsAsync(this IXMProAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.RecommendationAlert>> RecommendationAlertsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Forwarded with null headers and the caller's token.
             using (var _result = await operations.RecommendationAlertsWithHttpMessagesAsync(filter, ruleIds, null, cancellationToken).ConfigureAwait(false))
@@ -1932,7 +1932,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='ruleIds'>
             /// Filters specified rules
             /// </param>
-        public static IList<Models.RecommendationAlertWithData> RecommendationAlertsWithData(this IXMProAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
+        public static IList<Models.RecommendationAlertWithData> RecommendationAlertsWithData(this IRalvaVikAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>))
         {
             // Blocking call. filter comes before ruleIds.
             return operations.RecommendationAlertsWithDataAsync(filter, ruleIds).GetAwaiter().GetResult();
@@ -1955,7 +1955,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<Models.RecommendationAlertWithData>> RecommendationAlertsWithDataAsync(this IXMProAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<Models.RecommendationAlertWithData>> RecommendationAlertsWithDataAsync(this IRalvaVikAppDesignerIntegrationAPI operations, string filter = default(string), IList<long?> ruleIds = default(IList<long?>), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Same forwarding pattern: no headers, and the token is passed through.
             using (var _result = await operations.RecommendationAlertsWithDataWithHttpMessagesAsync(filter, ruleIds, null, cancellationToken).ConfigureAwait(false))
@@ -1986,7 +1986,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='formVersion'>
             /// form version
             /// </param>
-        public static IList<IDictionary<string, object>> RecommendationsWithFormValues(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
+        public static IList<IDictionary<string, object>> RecommendationsWithFormValues(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
         {
             // Each row is an IDictionary<string, object>, so value types depend on how JSON is
             // deserialized, not on a fixed model.
@@ -2017,7 +2017,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<IDictionary<string, object>>> RecommendationsWithFormValuesAsync(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<IDictionary<string, object>>> RecommendationsWithFormValuesAsync(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // ruleIds comes before filter here, unlike RecommendationAlerts.
             using (var _result = await operations.RecommendationsWithFormValuesWithHttpMessagesAsync(ruleIds, filter, formId, formVersion, null, cancellationToken).ConfigureAwait(false))
@@ -2049,7 +2049,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='formVersion'>
             /// form version
             /// </param>
-        public static IList<IDictionary<string, object>> RecommendationsWithFormValuesAndTimes(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
+        public static IList<IDictionary<string, object>> RecommendationsWithFormValuesAndTimes(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
         {
             // Blocking call with the same parameters as RecommendationsWithFormValues.
             return operations.RecommendationsWithFormValuesAndTimesAsync(ruleIds, filter, formId, formVersion).GetAwaiter().GetResult();
@@ -2080,7 +2080,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<IDictionary<string, object>>> RecommendationsWithFormValuesAndTimesAsync(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<IDictionary<string, object>>> RecommendationsWithFormValuesAndTimesAsync(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Same argument order as RecommendationsWithFormValuesAsync.
             using (var _result = await operations.RecommendationsWithFormValuesAndTimesWithHttpMessagesAsync(ruleIds, filter, formId, formVersion, null, cancellationToken).ConfigureAwait(false))
@@ -2117,7 +2117,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='formVersion'>
             /// form version
             /// </param>
-        public static IList<IDictionary<string, object>> AlertTimeMetrics(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> fields = default(IList<string>), int? periodLength = default(int?), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
+        public static IList<IDictionary<string, object>> AlertTimeMetrics(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> fields = default(IList<string>), int? periodLength = default(int?), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
         {
             // fields is an IList<string> forwarded without checks. A null or empty list is passed
             // as given.
@@ -2154,7 +2154,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<IDictionary<string, object>>> AlertTimeMetricsAsync(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> fields = default(IList<string>), int? periodLength = default(int?), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<IDictionary<string, object>>> AlertTimeMetricsAsync(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> fields = default(IList<string>), int? periodLength = default(int?), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // The order is ruleIds, fields, periodLength, filter, formId, formVersion, then null
             // headers and the token.
@@ -2194,7 +2194,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='formVersion'>
             /// form version
             /// </param>
-        public static IList<IDictionary<string, object>> AggregateAlertsCount(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> groupByFields = default(IList<string>), int? closedAfterDays = default(int?), string preFilter = default(string), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
+        public static IList<IDictionary<string, object>> AggregateAlertsCount(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> groupByFields = default(IList<string>), int? closedAfterDays = default(int?), string preFilter = default(string), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?))
         {
             // Seven optional arguments are forwarded positionally. preFilter and filter are
             // adjacent strings, and formId and formVersion are adjacent long? values.
@@ -2233,7 +2233,7 @@ namespace AppDesigner.Integration.Api
             /// <param name='cancellationToken'>
             /// The cancellation token.
             /// </param>
-        public static async Task<IList<IDictionary<string, object>>> AggregateAlertsCountAsync(this IXMProAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> groupByFields = default(IList<string>), int? closedAfterDays = default(int?), string preFilter = default(string), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<IList<IDictionary<string, object>>> AggregateAlertsCountAsync(this IRalvaVikAppDesignerIntegrationAPI operations, IList<long?> ruleIds = default(IList<long?>), IList<string> groupByFields = default(IList<string>), int? closedAfterDays = default(int?), string preFilter = default(string), string filter = default(string), long? formId = default(long?), long? formVersion = default(long?), CancellationToken cancellationToken = default(CancellationToken))
         {
             // Forwarded in declared order with null headers and the caller's token.
             using (var _result = await operations.AggregateAlertsCountWithHttpMessagesAsync(ruleIds, groupByFields, closedAfterDays, preFilter, filter, formId, formVersion, null, cancellationToken).ConfigureAwait(false))
