@@ -337,16 +337,16 @@ namespace RalvaVik.Recommendation
 
             List<ActionRequest> actionRequests = new List<ActionRequest>();
             if(FilterType == "Form")
-                actionRequests = ADApi.GetActionRequests(conversationId: null, alertId: null, recommendationId: null, recommendationIds: RecommendationIds, formId: FormId, ruleIds: null, projections: null, pendingAfterActionRequestId: lastActionId).ToList();
+                actionRequests = ADApi.GetActionRequests(recommendationId: null, recommendationIds: RecommendationIds, formId: FormId, ruleIds: null, checkpoint: lastActionId).ToList();
             else
-                actionRequests = ADApi.GetActionRequests(conversationId: null, alertId: null, recommendationId: RecommendationIds.FirstOrDefault(), recommendationIds: null, formId: null, ruleIds: null, projections: null, pendingAfterActionRequestId: lastActionId).ToList();
+                actionRequests = ADApi.GetActionRequests(recommendationId: RecommendationIds.FirstOrDefault(), recommendationIds: null, formId: null, ruleIds: null, checkpoint: lastActionId).ToList();
 
             // When nothing matches the filter, an unfiltered query moves lastActionId to the
             // newest pending request, so later polls skip requests older than it without
             // publishing them.
             if (actionRequests == null || !actionRequests.Any())
             {
-                actionRequests = ADApi.GetActionRequests(conversationId: null, alertId: null, recommendationId: null, recommendationIds: null, formId: null, ruleIds: null, projections: null, pendingAfterActionRequestId: lastActionId).ToList();
+                actionRequests = ADApi.GetActionRequests(recommendationId: null, recommendationIds: null, formId: null, ruleIds: null, checkpoint: lastActionId).ToList();
 
                 if (actionRequests != null && actionRequests.Any())
                 {
@@ -429,9 +429,8 @@ namespace RalvaVik.Recommendation
             if (string.IsNullOrWhiteSpace(ADKey) && string.IsNullOrWhiteSpace(ADKeyVar))
                 errors.Add($"Error {errorNumber++}: App Designer Key is not specified.");
 
-            // FormId is set only by Create, so this reflects the last created configuration rather
-            // than the parameters given here.
-            if (FilterType == "Form" && FormId == null)
+            // The form is read from the parameters being checked.
+            if (FilterType == "Form" && string.IsNullOrWhiteSpace(config["FormId"]))
                 errors.Add($"Error {errorNumber++}: Recommendation Form is not selected.");
 
             return errors.ToArray();

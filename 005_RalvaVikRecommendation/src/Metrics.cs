@@ -9,6 +9,7 @@ using MetricType = RalvaVik.Recommendation.Calculations.MetricType;
 using Calculations = RalvaVik.Recommendation.Calculations;
 using AppDesigner.Integration.Api.Models;
 using AppDesigner.Integration;
+using AppDesigner.Integration.Api;
 using Newtonsoft.Json.Linq;
 using System.Globalization;
 

@@ -179,7 +179,7 @@ namespace RalvaVik.Recommendation
                 case "Numberbox":
                     return XMIoT.Framework.Settings.Enums.Types.Double;
                 case "Datebox":
-                    return XMIoT.Framework.Settings.Enums.Types.Datetime;
+                    return XMIoT.Framework.Settings.Enums.Types.DateTime;
                 case "Checkbox":
                     return XMIoT.Framework.Settings.Enums.Types.Boolean;
                 default:

@@ -329,9 +329,9 @@ namespace RalvaVik.Recommendation
         }
         /// <summary>
         /// Recursively inlines every {Variable.Name} reference with that variable's expression,
-        /// using the list as a stack of names being expanded. Example: with A = "{Variable.B} + 1"
-        /// and B = "{Field.T} * 2", A becomes "{Field.T} * 2 + 1". Field references and unknown
-        /// names are left as they are.
+        /// in parentheses, using the list as a stack of names being expanded. Example: with
+        /// A = "{Variable.B} * 2" and B = "{Field.T} + 1", A becomes "({Field.T} + 1) * 2". Field
+        /// references and unknown names are left as they are.
         /// </summary>
         public string ReplaceNested(string expression, List<RecommendationVariable> variables, List<string> variableNames)
         {
@@ -393,7 +393,7 @@ namespace RalvaVik.Recommendation
                                 else
                                 {
                                     variableNames.Add(rec.Name);
-                                    formatted = formatted.Replace(auxExpr, ReplaceNested(rec.Value, variables, variableNames));
+                                    formatted = formatted.Replace(auxExpr, "(" + ReplaceNested(rec.Value, variables, variableNames) + ")");
 
                                     // After the inner expansion returns, the top of the stack must
                                     // be the name pushed just before it. Popping it lets the same
@@ -468,18 +468,18 @@ namespace RalvaVik.Recommendation
         {
             switch (type)
             {
-                case XMIoT.Framework.Settings.Enums.Types.Text:
-                    return ExpressionParser.Enums.Types.Text;
-                case XMIoT.Framework.Settings.Enums.Types.Numeric:
-                    return ExpressionParser.Enums.Types.Numeric;
-                case XMIoT.Framework.Settings.Enums.Types.Decimal:
-                    return ExpressionParser.Enums.Types.Decimal;
+                case XMIoT.Framework.Settings.Enums.Types.String:
+                    return ExpressionParser.Enums.Types.String;
+                case XMIoT.Framework.Settings.Enums.Types.Long:
+                    return ExpressionParser.Enums.Types.Long;
+                case XMIoT.Framework.Settings.Enums.Types.Double:
+                    return ExpressionParser.Enums.Types.Double;
                 case XMIoT.Framework.Settings.Enums.Types.Boolean:
                     return ExpressionParser.Enums.Types.Boolean;
                 case XMIoT.Framework.Settings.Enums.Types.DateTime:
                     return ExpressionParser.Enums.Types.DateTime;
-                case XMIoT.Framework.Settings.Enums.Types.GeoPoint:
-                    return ExpressionParser.Enums.Types.GeoPoint;
+                case XMIoT.Framework.Settings.Enums.Types.Int:
+                    return ExpressionParser.Enums.Types.Int;
                 default:
                     throw new Exception("Type is not recognized.");
             }
@@ -498,9 +498,10 @@ namespace RalvaVik.Recommendation
                     this.contextEvents.Add(contextMaster.Copy());
                     foreach (KeyValuePair<string, JToken> prop in evt as JObject)
                     {
-                        // Each field's value is set with the type inferred from its JSON token,
-                        // overriding the null placeholder from the master context.
-                        this.contextEvents[n].Set("{Field." + prop.Key + "}", prop.Value, GetType(prop.Value.GetType().GetIoTType()));
+                        // Each field's JSON value is set with the type of that value, overriding
+                        // the null placeholder from the master context.
+                        var value = ((JValue)prop.Value).Value;
+                        this.contextEvents[n].Set("{Field." + prop.Key + "}", value, GetType((value?.GetType() ?? typeof(string)).GetIoTType()));
                     }
                 }
 
@@ -594,7 +595,7 @@ namespace RalvaVik.Recommendation
                     var result = this.appDesignerApi.TriggerRecommendationAlert(rule.id, entityId, filteredEvent.ToString());
                     if (result.ResponseCode == "ERR_RULE_NOT_FOUND")
                     {
-                        OnPublishError?.Invoke(this, new OnErrorArgs(UniqueId, DateTime.UtcNow, nameof(this.appDesignerApi.TriggerRecommendationAlert), "Rule was not published or did not exist when triggering Rule " + rule.id.ToString(), string.Empty));
+                        OnPublishError?.Invoke(this, new OnErrorArgs(UniqueId, DateTime.UtcNow, "TriggerRecommendationAlert", "Rule was not published or did not exist when triggering Rule " + rule.id.ToString(), string.Empty));
 
                         return false;
                     }
@@ -618,7 +619,7 @@ namespace RalvaVik.Recommendation
                 }
                 catch (Exception ex)
                 {
-                    OnPublishError?.Invoke(this, new OnErrorArgs(UniqueId, DateTime.UtcNow, nameof(this.appDesignerApi.TriggerRecommendationAlert), $"Failed to Trigger Recommendation for Rule ${rule.id} and Entity Id ${filteredEvent[config[Trigger.ATTRIBUTE_ENTITY_ID]]?.ToString()}", ex.Message, new JArray(filteredEvent)));
+                    OnPublishError?.Invoke(this, new OnErrorArgs(UniqueId, DateTime.UtcNow, "TriggerRecommendationAlert", $"Failed to Trigger Recommendation for Rule ${rule.id} and Entity Id ${filteredEvent[config[Trigger.ATTRIBUTE_ENTITY_ID]]?.ToString()}", ex.Message, new JArray(filteredEvent)));
                 }
             }
 
@@ -696,12 +697,12 @@ namespace RalvaVik.Recommendation
         {
             return GetParentOutputs().Where(o => o.Name != OUTPUT_ATTRIBUTE_NOTIFICATION_ID && o.Name != OUTPUT_ATTRIBUTE_RULE_NAME && o.Name != OUTPUT_ATTRIBUTE_NOTIFICATION_CREATEEDTIME && o.Name != OUTPUT_ATTRIBUTE_NOTIFICATION_ISNEW && o.Name != OUTPUT_ATTRIBUTE_RULE_TITLE && o.Name != OUTPUT_ATTRIBUTE_RULE_DESCRIPTION).Union
                 (new Attribute[]{
-                    new Attribute (OUTPUT_ATTRIBUTE_NOTIFICATION_ID, XMIoT.Framework.Settings.Enums.Types.Numeric),
-                    new Attribute (OUTPUT_ATTRIBUTE_RULE_NAME, XMIoT.Framework.Settings.Enums.Types.Text),
+                    new Attribute (OUTPUT_ATTRIBUTE_NOTIFICATION_ID, XMIoT.Framework.Settings.Enums.Types.Long),
+                    new Attribute (OUTPUT_ATTRIBUTE_RULE_NAME, XMIoT.Framework.Settings.Enums.Types.String),
                     new Attribute (OUTPUT_ATTRIBUTE_NOTIFICATION_CREATEEDTIME, XMIoT.Framework.Settings.Enums.Types.DateTime),
                     new Attribute (OUTPUT_ATTRIBUTE_NOTIFICATION_ISNEW, XMIoT.Framework.Settings.Enums.Types.Boolean),
-                    new Attribute (OUTPUT_ATTRIBUTE_RULE_TITLE, XMIoT.Framework.Settings.Enums.Types.Text),
-                    new Attribute (OUTPUT_ATTRIBUTE_RULE_DESCRIPTION, XMIoT.Framework.Settings.Enums.Types.Text),
+                    new Attribute (OUTPUT_ATTRIBUTE_RULE_TITLE, XMIoT.Framework.Settings.Enums.Types.String),
+                    new Attribute (OUTPUT_ATTRIBUTE_RULE_DESCRIPTION, XMIoT.Framework.Settings.Enums.Types.String),
                 });
         }
         /// <summary>

@@ -287,25 +287,25 @@ namespace RalvaVik.Recommendation.Calculations {
             List<XMIoT.Framework.Attribute> columns = new List<XMIoT.Framework.Attribute>();
             switch (type) {
                 case MetricType.Time:
-                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameStart", XMIoT.Framework.Settings.Enums.Types.STRING));
-                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameEnd", XMIoT.Framework.Settings.Enums.Types.STRING));
-                    columns.Add(new XMIoT.Framework.Attribute("Index", XMIoT.Framework.Settings.Enums.Types.INTEGER));
-                    columns.Add(new XMIoT.Framework.Attribute("Metric", XMIoT.Framework.Settings.Enums.Types.UNICODE));
-                    columns.Add(new XMIoT.Framework.Attribute("TransitionAverage", XMIoT.Framework.Settings.Enums.Types.NUMERIC));
-                    columns.Add(new XMIoT.Framework.Attribute("PercentChange", XMIoT.Framework.Settings.Enums.Types.NUMERIC));
-                    columns.Add(new XMIoT.Framework.Attribute("ChangeDirection", XMIoT.Framework.Settings.Enums.Types.UNICODE));
+                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameStart", XMIoT.Framework.Settings.Enums.Types.String));
+                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameEnd", XMIoT.Framework.Settings.Enums.Types.String));
+                    columns.Add(new XMIoT.Framework.Attribute("Index", XMIoT.Framework.Settings.Enums.Types.Int));
+                    columns.Add(new XMIoT.Framework.Attribute("Metric", XMIoT.Framework.Settings.Enums.Types.String));
+                    columns.Add(new XMIoT.Framework.Attribute("TransitionAverage", XMIoT.Framework.Settings.Enums.Types.Double));
+                    columns.Add(new XMIoT.Framework.Attribute("PercentChange", XMIoT.Framework.Settings.Enums.Types.Double));
+                    columns.Add(new XMIoT.Framework.Attribute("ChangeDirection", XMIoT.Framework.Settings.Enums.Types.String));
                     return columns;
                 case MetricType.Count:
-                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameStart", XMIoT.Framework.Settings.Enums.Types.STRING));
-                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameEnd", XMIoT.Framework.Settings.Enums.Types.STRING));
-                    columns.Add(new XMIoT.Framework.Attribute("Index", XMIoT.Framework.Settings.Enums.Types.INTEGER));
-                    columns.Add(new XMIoT.Framework.Attribute("Metric", XMIoT.Framework.Settings.Enums.Types.UNICODE));
+                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameStart", XMIoT.Framework.Settings.Enums.Types.String));
+                    columns.Add(new XMIoT.Framework.Attribute("TimeFrameEnd", XMIoT.Framework.Settings.Enums.Types.String));
+                    columns.Add(new XMIoT.Framework.Attribute("Index", XMIoT.Framework.Settings.Enums.Types.Int));
+                    columns.Add(new XMIoT.Framework.Attribute("Metric", XMIoT.Framework.Settings.Enums.Types.String));
                     if (specifiedFields != "") {//only show specified fields
                         string[] fields = specifiedFields.Split(',');
                         foreach (var field in fields) {
-                            columns.Add(new XMIoT.Framework.Attribute(field + "_Count", XMIoT.Framework.Settings.Enums.Types.NUMERIC));
-                            columns.Add(new XMIoT.Framework.Attribute(field + "_PercentChange", XMIoT.Framework.Settings.Enums.Types.NUMERIC));
-                            columns.Add(new XMIoT.Framework.Attribute(field + "_ChangeDirection", XMIoT.Framework.Settings.Enums.Types.UNICODE));
+                            columns.Add(new XMIoT.Framework.Attribute(field + "_Count", XMIoT.Framework.Settings.Enums.Types.Double));
+                            columns.Add(new XMIoT.Framework.Attribute(field + "_PercentChange", XMIoT.Framework.Settings.Enums.Types.Double));
+                            columns.Add(new XMIoT.Framework.Attribute(field + "_ChangeDirection", XMIoT.Framework.Settings.Enums.Types.String));
                         }
                     }
                     return columns;
