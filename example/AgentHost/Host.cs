@@ -37,7 +37,7 @@ namespace AgentHost
             if (Agent is IPublishesError publishesError)
                 publishesError.OnPublishError += (sender, args) => Error?.Invoke(args);
             if (Agent is IUsesVariable usesVariable)
-                usesVariable.OnVariableRequest += (sender, args) => args.Value = file.Variables.TryGetValue(args.VariableName, out var value) ? value : null;
+                usesVariable.OnVariableRequest += (sender, args) => args.Value = args.VariableName != null && file.Variables.TryGetValue(args.VariableName, out var value) ? value : null;
             Agent.GetType().GetEvent("OnRequestParentOutputAttributes")?.AddEventHandler(Agent,
                 new EventHandler<OnRequestParentOutputAttributesArgs>((sender, args) =>
                     args.ParentOutputs = file.Inputs.TryGetValue(args.Endpoint, out var inputs) ? inputs : new List<Attribute>()));
