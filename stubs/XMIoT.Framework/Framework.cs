@@ -44,7 +44,6 @@ namespace XMIoT.Framework
 
     public interface IReceivingAgent
     {
-        event EventHandler<OnRequestParentOutputAttributesArgs> OnRequestParentOutputAttributes;
         void Receive(string endpointName, JArray events);
     }
 
