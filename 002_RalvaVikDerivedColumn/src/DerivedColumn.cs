@@ -118,7 +118,7 @@ namespace RalvaVik.DerivedColumn
 
             if (int.TryParse(stringOutput, out int output))
                 stringOutput = flagReplaceWithNumber + NumberConversion.NumberToWords(output);
-            else
+            else if (stringOutput != "")
             {
                 if (char.IsDigit(stringOutput[0])) stringOutput = flagStartsWithNumber + stringOutput;
                 else if (!char.IsLetter(stringOutput[0])) stringOutput = "_" + stringOutput.Substring(1);
@@ -154,7 +154,7 @@ namespace RalvaVik.DerivedColumn
             }
 
             expr = ParseExpression(expr);
-            if (expr.Contains('['))
+            if (regex.IsMatch(expr))
             {
                 expr = ParseVariableExpression(expr, row);
             }
@@ -195,7 +195,7 @@ namespace RalvaVik.DerivedColumn
                 if (replacementValue == "") throw new Exception($"Error: Unable to find the column {field.Key} used in expression {expr}.");
 
                 if (regexExpr.Matches(replacementValue).Count > 0)
-                    replacementValue = ParseExpression(replacementValue, processedExpressions);
+                    replacementValue = ParseExpression(replacementValue, new HashSet<string>(processedExpressions));
 
                 expr = expr.Replace($"{{{field.Key}}}", $"({replacementValue})");
             }

@@ -34,10 +34,11 @@ namespace RalvaVik.DerivedColumn
             {
                 Newtonsoft.Json.Linq.JArray updatedqueryTable = new Newtonsoft.Json.Linq.JArray();
                 Interpreter interpreter = new Interpreter();
-                if (!lambdas.ContainsKey(expression))
+                var lambdaKey = expression + "|" + string.Join(",", inputAttributes.Select(a => a.Value + ":" + a.Key.Type));
+                if (!lambdas.ContainsKey(lambdaKey))
                     try
                     {
-                        lambdas.Add(expression, interpreter.Parse(expression, GetParameters(inputAttributes)));
+                        lambdas.Add(lambdaKey, interpreter.Parse(expression, GetParameters(inputAttributes)));
                     }
                     catch (Exception exp)
                     {
@@ -66,7 +67,7 @@ namespace RalvaVik.DerivedColumn
                     string colName = "NEW_" + columnName;
                     try
                     {
-                        var outcome = lambdas[expression].Invoke(par);
+                        var outcome = lambdas[lambdaKey].Invoke(par);
                         {
                             if (outcome != null)
                             {

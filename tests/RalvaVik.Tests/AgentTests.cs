@@ -1,6 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
+using AgentHost;
 using Newtonsoft.Json.Linq;
+using XMIoT.Framework;
+using XMIoT.Framework.Settings.Enums;
 using Xunit;
+using Attribute = XMIoT.Framework.Attribute;
 
 namespace RalvaVik.Tests
 {
@@ -13,6 +18,51 @@ namespace RalvaVik.Tests
             Assert.Equal(new[] { 68.0, 86.0, 95.9 }, rows.Select(r => (double)r["TempF"]));
             Assert.Equal(new[] { false, true, true }, rows.Select(r => (bool)r["Hot"]));
             Assert.Equal("North", (string)rows[0]["Site"]);
+        }
+
+        private static Host LoadDerivedColumn(string grid, params Attribute[] inputs)
+        {
+            var host = Samples.Load("derivedcolumn");
+            host.File.Parameters["EditGrid"] = grid;
+            host.File.Inputs["Input"] = inputs.ToList();
+            return host;
+        }
+
+        private static (List<JToken> Rows, List<OnErrorArgs> Errors) Run(Host host, params string[] batches)
+        {
+            var rows = new List<JToken>();
+            var errors = new List<OnErrorArgs>();
+            host.Published += p => rows.AddRange(p.Values);
+            host.Error += errors.Add;
+            host.Run(batches.Select(b => "{\"endpoint\": \"Input\", \"events\": " + b + "}"));
+            return (rows, errors);
+        }
+
+        [Fact]
+        public void DerivedColumnExpandsSharedReferencesAndFieldFormulas()
+        {
+            var shared = LoadDerivedColumn("[{\"DerivedColumn\":\"Calibrated\",\"Expression\":\"Temperature + 0.5\",\"TypeColumn\":\"Double\"}," +
+                "{\"DerivedColumn\":\"TempF\",\"Expression\":\"{Calibrated} * 9 / 5 + 32\",\"TypeColumn\":\"Double\"}," +
+                "{\"DerivedColumn\":\"Hot\",\"Expression\":\"{TempF} > 80\",\"TypeColumn\":\"Boolean\"}," +
+                "{\"DerivedColumn\":\"Cold\",\"Expression\":\"{TempF} < 50\",\"TypeColumn\":\"Boolean\"}," +
+                "{\"DerivedColumn\":\"Mild\",\"Expression\":\"!{Hot} && !{Cold}\",\"TypeColumn\":\"Boolean\"}]",
+                new Attribute("Temperature", Types.Double));
+            Assert.Empty(shared.Agent.Validate(shared.File.Parameters));
+            Assert.True((bool)Run(shared, "[{\"Temperature\": 20.0}]").Rows.Single()["Mild"]);
+
+            var formula = LoadDerivedColumn("[{\"DerivedColumn\":\"Result\",\"Expression\":\"[Formula]\",\"TypeColumn\":\"Double\"}]",
+                new Attribute("Formula", Types.String), new Attribute("Temperature", Types.Double));
+            var (rows, errors) = Run(formula, "[{\"Formula\": \"Temperature * 2\", \"Temperature\": 3.0}]", "[{\"Formula\": \"[Temperature * 2\", \"Temperature\": 3.0}]");
+            Assert.Equal(6.0, (double)rows.Single()["Result"]);
+            Assert.Single(errors);
+        }
+
+        [Fact]
+        public void DerivedColumnSameExpressionOverOtherInputTypes()
+        {
+            const string grid = "[{\"DerivedColumn\":\"Half\",\"Expression\":\"Reading / 2\",\"TypeColumn\":\"Double\"}]";
+            Assert.Equal(2.0, (double)Run(LoadDerivedColumn(grid, new Attribute("Reading", Types.Long)), "[{\"Reading\": 5}]").Rows.Single()["Half"]);
+            Assert.Equal(2.5, (double)Run(LoadDerivedColumn(grid, new Attribute("Reading", Types.Double)), "[{\"Reading\": 5.0}]").Rows.Single()["Half"]);
         }
 
         [Fact]
