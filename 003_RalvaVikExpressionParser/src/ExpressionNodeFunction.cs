@@ -645,12 +645,11 @@ namespace RalvaVik.ExpressionParser
                     // the current Sunday-to-Saturday week matches.
                     return StartOfWeek(Convert.ToDateTime(Arguments[0].GetValue(context, name)), DayOfWeek.Sunday) == StartOfWeek(DateTime.Now, DayOfWeek.Sunday);
                 case Function.IsThisMonth:
-                    // Only the month number is compared; the year is ignored.
-                    return Convert.ToDateTime(Arguments[0].GetValue(context, name)).Month == DateTime.Now.Month;
+                    return MonthsBetween(Convert.ToDateTime(Arguments[0].GetValue(context, name)), DateTime.Now) == 0;
                 case Function.IsLastMonth:
-                    return Convert.ToDateTime(Arguments[0].GetValue(context, name)).Month == DateTime.Now.Month - 1;
+                    return MonthsBetween(Convert.ToDateTime(Arguments[0].GetValue(context, name)), DateTime.Now) == -1;
                 case Function.IsNextMonth:
-                    return Convert.ToDateTime(Arguments[0].GetValue(context, name)).Month == DateTime.Now.Month + 1;
+                    return MonthsBetween(Convert.ToDateTime(Arguments[0].GetValue(context, name)), DateTime.Now) == 1;
                 case Function.IsThisYear:
                     return Convert.ToDateTime(Arguments[0].GetValue(context, name)).Year == DateTime.Now.Year;
                 case Function.IsLastYear:
@@ -687,32 +686,31 @@ namespace RalvaVik.ExpressionParser
                 case Function.IsDecember:
                     return Convert.ToDateTime(Arguments[0].GetValue(context, name)).Month == 12;
                 case Function.DateDiffMilliSecond:
-                    int ms1 = Convert.ToDateTime(Arguments[0].GetValue(context, name)).Millisecond;
-                    int ms2 = Convert.ToDateTime(Arguments[1].GetValue(context, name)).Millisecond;
-                    // Only the one component is compared, and the result is its absolute
-                    // difference. For example, 10:59 and 11:01 give a minute difference of 58, not
-                    // 2.
-                    return Math.Abs(ms1 - ms2);
+                    DateTime ms1 = Convert.ToDateTime(Arguments[0].GetValue(context, name));
+                    DateTime ms2 = Convert.ToDateTime(Arguments[1].GetValue(context, name));
+                    // The whole units of the span between the two moments, as an absolute value.
+                    // For example, 10:59 and 11:01 give a minute difference of 2.
+                    return (long)Math.Abs((ms1 - ms2).TotalMilliseconds);
                 case Function.DateDiffSecond:
-                    int second1 = Convert.ToDateTime(Arguments[0].GetValue(context, name)).Second;
-                    int second2 = Convert.ToDateTime(Arguments[1].GetValue(context, name)).Second;
-                    return Math.Abs(second1 - second2);
+                    DateTime second1 = Convert.ToDateTime(Arguments[0].GetValue(context, name));
+                    DateTime second2 = Convert.ToDateTime(Arguments[1].GetValue(context, name));
+                    return (long)Math.Abs((second1 - second2).TotalSeconds);
                 case Function.DateDiffMinute:
-                    int minute1 = Convert.ToDateTime(Arguments[0].GetValue(context, name)).Minute;
-                    int minute2 = Convert.ToDateTime(Arguments[1].GetValue(context, name)).Minute;
-                    return Math.Abs(minute1 - minute2);
+                    DateTime minute1 = Convert.ToDateTime(Arguments[0].GetValue(context, name));
+                    DateTime minute2 = Convert.ToDateTime(Arguments[1].GetValue(context, name));
+                    return (long)Math.Abs((minute1 - minute2).TotalMinutes);
                 case Function.DateDiffHour:
-                    int hour1 = Convert.ToDateTime(Arguments[0].GetValue(context, name)).Hour;
-                    int hour2 = Convert.ToDateTime(Arguments[1].GetValue(context, name)).Hour;
-                    return Math.Abs(hour1 - hour2);
+                    DateTime hour1 = Convert.ToDateTime(Arguments[0].GetValue(context, name));
+                    DateTime hour2 = Convert.ToDateTime(Arguments[1].GetValue(context, name));
+                    return (long)Math.Abs((hour1 - hour2).TotalHours);
                 case Function.DateDiffDay:
-                    int day3 = Convert.ToDateTime(Arguments[0].GetValue(context, name)).Day;
-                    int day4 = Convert.ToDateTime(Arguments[1].GetValue(context, name)).Day;
-                    return Math.Abs(day3 - day4);
+                    DateTime day3 = Convert.ToDateTime(Arguments[0].GetValue(context, name));
+                    DateTime day4 = Convert.ToDateTime(Arguments[1].GetValue(context, name));
+                    return (long)Math.Abs((day3 - day4).TotalDays);
                 case Function.DateDiffMonth:
-                    int month1 = Convert.ToDateTime(Arguments[0].GetValue(context, name)).Month;
-                    int month2 = Convert.ToDateTime(Arguments[1].GetValue(context, name)).Month;
-                    return Math.Abs(month1 - month2);
+                    DateTime month1 = Convert.ToDateTime(Arguments[0].GetValue(context, name));
+                    DateTime month2 = Convert.ToDateTime(Arguments[1].GetValue(context, name));
+                    return Math.Abs(MonthsBetween(month1, month2));
                 case Function.DateDiffYear:
                     int year1 = Convert.ToDateTime(Arguments[0].GetValue(context, name)).Year;
                     int year2 = Convert.ToDateTime(Arguments[1].GetValue(context, name)).Year;
@@ -742,6 +740,11 @@ namespace RalvaVik.ExpressionParser
         /// Returns midnight on the most recent startOfWeek day on or before dt, so dt itself is
         /// returned when it already falls on that day.
         /// </summary>
+        /// <summary>
+        /// Calendar months from the month of then to the month of date, year included.
+        /// </summary>
+        private static int MonthsBetween(DateTime date, DateTime then) => (date.Year - then.Year) * 12 + date.Month - then.Month;
+
         public DateTime StartOfWeek(DateTime dt, DayOfWeek startOfWeek)
         {
             // This is the difference of the DayOfWeek enum values, with Sunday as 0. For example,

@@ -235,13 +235,11 @@ namespace RalvaVik.ExpressionParser
                 double numValue;
                 if (hasDecimal)
                 {
-                    numValue = double.Parse(Expression.Substring(start, end2 - start));
+                    numValue = double.Parse(Expression.Substring(start, end2 - start), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    // Integer literals go through int.Parse, so values beyond the int range throw
-                    // even though the node type is Long.
-                    numValue = int.Parse(Expression.Substring(start, end2 - start));
+                    numValue = long.Parse(Expression.Substring(start, end2 - start));
                 }
                 numValue = numValue * sign;
                 return new SubExpression()
@@ -297,9 +295,7 @@ namespace RalvaVik.ExpressionParser
                             node = new ExpressionNodeConstant(Enums.Types.Boolean, false),
                         };
                     case "Not" :
-                        // index + 1 skips exactly one character after Not, which assumes a single
-                        // separator before the operand.
-                        var single = ExtractSingleExpression(index + 1, end);
+                        var single = ExtractSingleExpression(ParseWhiteSpace(index, end), end);
                         return new SubExpression()
                         {
                             index = single.index,
@@ -381,6 +377,8 @@ namespace RalvaVik.ExpressionParser
                 var subResult = Parse(index, end, true);
                 index = subResult.index;
                 values.Add(subResult.node as ExpressionNodeBase);
+                if (index >= end)
+                    throw new Exception("Arguments list must end with a closed parenthesis.");
                 if (Expression[index] == ',')
                 {
                     index = IncrementCarefully(index, end, "Arguments list must end with a closed parenthesis.");
