@@ -191,8 +191,6 @@ namespace RalvaVik.Windowing
             // have to be read from the first record.
             if (windowFunc == null && events.Count > 0)
             {
-                windowFunc = new Subject<JToken>();
-
                 string WindowSize = config[WindowSizeParam];
                 // When the configured size is not a number, it is treated as a field name and read
                 // from the first event. If that fails too, size stays 0 and GetTimeSpan throws.
@@ -200,6 +198,7 @@ namespace RalvaVik.Windowing
                     double.TryParse(events[0]?[WindowSize]?.ToString(), out size);
                 }
                 TimeSpan windowUnits = GetTimeSpan(config[WindowUnitParam], size.ToString());
+                windowFunc = new Subject<JToken>();
                 // Buffer emits a list every windowUnits, including empty lists when nothing
                 // arrived. WindowPublish skips those.
                 windowResult = windowFunc.Buffer(windowUnits);
@@ -250,7 +249,7 @@ namespace RalvaVik.Windowing
                 errors.Add($"Error {errors.Count + 1}: Function parameter fields are missing from inputs - {string.Join(", ", missingFunctionsFields)}");
             }
 
-            if (!parameters.TryGetValue(WindowUnitParam, out string unit))
+            if (!parameters.TryGetValue(WindowUnitParam, out string unit) || !new[] { "day", "hour", "minute", "second", "millisecond", "microsecond", "nanosecond" }.Contains(unit))
             {
                 errors.Add($"Error {errors.Count + 1}: \"{unit}\" is not a recognised unit of time.");
             }
@@ -391,12 +390,12 @@ namespace RalvaVik.Windowing
                 case "microsecond":
                     // One tick is 100 ns, so there are 10 ticks per microsecond. For example, 2.5
                     // µs becomes 25 ticks.
-                    return TimeSpan.FromTicks((int)(value * 10));
+                    return TimeSpan.FromTicks((long)(value * 10));
                 case "nanosecond":
                     // Values below 100 ns would truncate to zero ticks. For example, 250 ns
                     // becomes 2 ticks, dropping the remainder.
                     if (value >= 100)
-                        return TimeSpan.FromTicks((int)(value / 100));
+                        return TimeSpan.FromTicks((long)(value / 100));
                     else
                         throw new ArgumentOutOfRangeException("The smallest amount of time capable of being processed is 100 nanoseconds");
                 default:

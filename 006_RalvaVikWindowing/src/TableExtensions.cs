@@ -26,9 +26,8 @@ namespace RalvaVik.Windowing
                 {
                     if (columns.Contains(column.Key))
                     {
-                        // A JSON null token is not a C# null, so this branch catches only absent
-                        // values. A null in a group stands in as the text "null".
-                        if(column.Value == null)
+                        // A null in a group, absent or a JSON null token, stands in as the text "null".
+                        if(column.Value == null || column.Value.Type == JTokenType.Null)
                         {
                             tempCol.Add(column.Key, "null");
                         }
@@ -164,7 +163,7 @@ namespace RalvaVik.Windowing
                     List<string> columnsTemp = new List<string>();
                     for (int i = 0; i < columns.Count; i++)
                     {
-                        columnsTemp.Add(columns[i].Value.ToString());
+                        columnsTemp.Add(columns[i].Value.ToString().Replace("\\", "\\\\").Replace("_", "\\_"));
                     }
                     combinedColumnValue = columnsTemp.CombineValues('_');
                 }

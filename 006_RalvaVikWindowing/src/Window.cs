@@ -122,7 +122,7 @@ namespace RalvaVik.Windowing
             {
                 // With partitioning off, every event shares the single "Default" partition;
                 // otherwise the key is the chosen field's value as text.
-                var partition = bool.Parse(config[EnablePartitionParam] ?? "False") ? e[config[PartitionByParam]]?.ToString() : "Default";
+                var partition = bool.Parse(config[EnablePartitionParam] ?? "False") ? e[config[PartitionByParam]]?.ToString() ?? "" : "Default";
                 Subject<JToken> subject;
                 IList<string> tempValues;
 
@@ -148,7 +148,8 @@ namespace RalvaVik.Windowing
                            window.Subscribe(WindowPublish));
                     }
                     partitions.Add(partition, subject2);
-                    tempCollection.Add(partition, new List<string>());
+                    lock (tempCollection)
+                        tempCollection.Add(partition, new List<string>());
                 }
 
                 subject = partitions[partition];
@@ -159,9 +160,12 @@ namespace RalvaVik.Windowing
                 if (bool.Parse(config[EnableDistinctParam] ?? "False"))//Distinct
                 {
                     var distinctField = e[config[DistinctByParam]]?.ToString();
-                    if (tempValues.Contains(distinctField))
-                        continue;//Distinct
-                    tempValues.Add(distinctField);
+                    lock (tempCollection)
+                    {
+                        if (tempValues.Contains(distinctField))
+                            continue;//Distinct
+                        tempValues.Add(distinctField);
+                    }
                 }
 
                 subject.OnNext(e);
@@ -180,8 +184,9 @@ namespace RalvaVik.Windowing
                 {
                     // All events in a window came from one partition, so the first event's field
                     // gives back the key whose distinct list must be reset.
-                    var partition = bool.Parse(config[EnablePartitionParam] ?? "False") ? window.First()[config[PartitionByParam]]?.ToString() : "Default";
-                    tempCollection[partition]?.Clear();
+                    var partition = bool.Parse(config[EnablePartitionParam] ?? "False") ? window.First()[config[PartitionByParam]]?.ToString() ?? "" : "Default";
+                    lock (tempCollection)
+                        tempCollection[partition]?.Clear();
                 }
                 OnPublish(this, new OnPublishArgs(JArray.FromObject(window)));
             }
@@ -222,14 +227,14 @@ namespace RalvaVik.Windowing
                 case "microsecond":
                     // One tick is 100 nanoseconds, so a microsecond is 10 ticks; 2.5 µs gives 25
                     // ticks, and any fraction of a tick is cut off.
-                    return TimeSpan.FromTicks((int)(doubleSize * 10));
+                    return TimeSpan.FromTicks((long)(doubleSize * 10));
                 case "nanosecond":
                     // Below 100 nanoseconds the size would round down to zero ticks, which is why
                     // Validate also rejects it.
                     if (doubleSize < 100)
                         throw new ArgumentOutOfRangeException("The smallest amount of time capable of being processed is 100 nanoseconds");
                     else//time span goes to a min of 100 nanoseconds (one tick);
-                        return TimeSpan.FromTicks((int)(doubleSize / 100));
+                        return TimeSpan.FromTicks((long)(doubleSize / 100));
                 default:
                     // Unit names must match these lowercase values exactly.
                     throw new ArgumentOutOfRangeException(unit + " is not a recognised unit of time");

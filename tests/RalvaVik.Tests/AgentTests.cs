@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using AgentHost;
 using Newtonsoft.Json.Linq;
 using XMIoT.Framework;
@@ -91,6 +92,9 @@ namespace RalvaVik.Tests
         {
             var batches = Samples.Run(Samples.Load("window"), "window");
             Assert.Equal(new[] { "East:1", "North:2", "South:2" }, batches.Select(b => $"{b.Values[0]["Site"]}:{b.Values.Count}").OrderBy(s => s));
+
+            var withoutSite = Run(Samples.Load("window"), "[{\"Site\": \"North\", \"Temperature\": 20.0}, {\"Temperature\": 21.0}]").Rows;
+            Assert.Equal(2, withoutSite.Count);
         }
 
         [Fact]
@@ -108,6 +112,27 @@ namespace RalvaVik.Tests
             Assert.Equal(20.5, (double)north["AvgTemperature"]);
             Assert.Equal(2L, (long)north["Readings"]);
             Assert.Equal(3, rows.Count);
+
+            var (nullSite, errors) = Run(Samples.Load("aggregate"), "[{\"Site\": null, \"Temperature\": 20.0}, {\"Site\": \"North\", \"Temperature\": 22.0}]");
+            Assert.Empty(errors);
+            Assert.Equal(new[] { "North", "null" }, nullSite.Select(r => (string)r["Site"]).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void AggregateSizeFromFieldWaitsForABatchThatHasIt()
+        {
+            var host = Samples.Load("aggregate");
+            host.File.Parameters["WindowSize"] = "Window";
+            host.File.Inputs["Input"].Add(new Attribute("Window", Types.Double));
+            var rows = new List<JToken>();
+            host.Published += p => rows.AddRange(p.Values);
+            var receiving = (IReceivingAgent)host.Agent;
+            host.Agent.Create(new Configuration { Parameters = host.File.Parameters });
+            Assert.ThrowsAny<System.Exception>(() => receiving.Receive("Input", JArray.Parse("[{\"Site\": \"North\", \"Temperature\": 20.0}]")));
+            receiving.Receive("Input", JArray.Parse("[{\"Site\": \"North\", \"Temperature\": 22.0, \"Window\": 0.2}]"));
+            Thread.Sleep(700);
+            host.Agent.Destroy();
+            Assert.Equal(22.0, (double)rows.First()["AvgTemperature"]);
         }
 
         [Theory]
