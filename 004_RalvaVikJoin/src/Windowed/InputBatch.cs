@@ -24,11 +24,11 @@ namespace RalvaVik.Join.Windowed
 
         public void AddTimer(IObservable<Int64> windowClosed, Action<IList<IJoinData>> windowClosedEvent)
         {
+            this.onWindowClose = windowClosedEvent;
+
             // Outer handling fires on the first value from the timer, which reports this batch's
             // own list.
             this.windowCloseSubscription = windowClosed.Subscribe(onCloseByNext);
-
-            this.onWindowClose = windowClosedEvent;
         }
 
         private void onCloseByNext(Int64 o)
