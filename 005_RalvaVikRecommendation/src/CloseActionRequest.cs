@@ -81,7 +81,7 @@ namespace RalvaVik.Recommendation
             var actionIdAttrSetting = (DropDown)settings.Find(nameof(ActionIdAttr));
 
             actionIdAttrSetting.Options = GetParentOutputs()
-                .Where(o => o.Type == XMIoT.Framework.Settings.Enums.Types.String)
+                .Where(o => o.Type == XMIoT.Framework.Settings.Enums.Types.String || o.Type == XMIoT.Framework.Settings.Enums.Types.Long || o.Type == XMIoT.Framework.Settings.Enums.Types.Int)
                 .Select(o => new Option()
                 {
                     DisplayMemeber = o.Name,

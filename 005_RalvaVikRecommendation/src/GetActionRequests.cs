@@ -158,7 +158,7 @@ namespace RalvaVik.Recommendation
                     // UniversalId, which is what the options use as their value.
                     if (!string.IsNullOrWhiteSpace(formList.Value) && long.TryParse(formList.Value, out long result))
                     {
-                        formList.Value = forms.FirstOrDefault(f => f.Id == result).UniversalId.ToString();
+                        formList.Value = forms.FirstOrDefault(f => f.Id == result)?.UniversalId.ToString();
                     }
 
                     formList.Options = forms.Select(f => new Option { DisplayMemeber = f.Name, ValueMemeber = f.UniversalId.ToString() }).ToList() ?? new List<Option>();

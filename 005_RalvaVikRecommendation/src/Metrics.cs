@@ -323,8 +323,7 @@ namespace RalvaVik.Recommendation
         {
             config = configuration;
             appDesignerApi = new AppDesigner.Integration.Api.RalvaVikAppDesignerIntegrationAPI(new Uri(Url), new AppDesigner.Integration.Credentials(UniqueId, Key));
-            // The look-back in days is fixed once at creation, while the date range is
-            // recalculated on every poll.
+            // The look-back in days is worked out again on every poll, as the date range is.
             lastXDays = GetNumDays(IntervalType, IntervalDuration, IntervalCount);
 
             // An empty filter means no status filter. A non-numeric value makes int.Parse throw
@@ -402,6 +401,7 @@ namespace RalvaVik.Recommendation
                 // publish reflects only the current fetch.
                 metrics.Clear();
                 metrics.RecalculateDateRange(IntervalCount + 1, IntervalDuration);
+                lastXDays = GetNumDays(IntervalType, IntervalDuration, IntervalCount);
                 var data = new JArray();
 
                 // A status filter that is null or negative means all alerts. Any other value is

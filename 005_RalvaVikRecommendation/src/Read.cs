@@ -271,6 +271,12 @@ namespace RalvaVik.Recommendation
                     }
                     if (!string.IsNullOrWhiteSpace(recommendationIdAttribute.Value))
                     {
+                        long id;
+                        // Older configurations stored numeric Ids. If the first token parses as a
+                        // long, the whole value is treated as Ids and rewritten to UniversalIds
+                        // before checking and pruning.
+                        if (long.TryParse(recommendationIdAttribute.Value.Split(',').FirstOrDefault(), out id))
+                            recommendationIdAttribute.Value = string.Join(",", recommendations.Where(r => recommendationIdAttribute.Value.Split(',').Contains(r.Id.ToString())).Select(r => r.UniversalId.ToString()));
                         var valArr = recommendationIdAttribute.Value.Split(",");
                         foreach (var val in valArr)
                         {
@@ -281,12 +287,6 @@ namespace RalvaVik.Recommendation
                                 recommendationIdAttribute.HelpText = "Previously selected recommendation configuration is invalid.Please re-select the correct recommendation categories and recommendations.";
                             }
                         }
-                        long id;
-                        // Older configurations stored numeric Ids. If the first token parses as a
-                        // long, the whole value is treated as Ids and rewritten to UniversalIds
-                        // before pruning.
-                        if (long.TryParse(recommendationIdAttribute.Value.Split(',').FirstOrDefault(), out id))
-                            recommendationIdAttribute.Value = string.Join(",", recommendations.Where(r => recommendationIdAttribute.Value.Split(',').Contains(r.Id.ToString())).Select(r => r.UniversalId.ToString()));
 
                         // Drops any saved id that is no longer among the options, so the stored
                         // value never references a recommendation that cannot be shown.
@@ -530,7 +530,7 @@ namespace RalvaVik.Recommendation
             else if (endpoint == SummaryEndpoint)
             {
                 Init();
-                var columns = config[ATTRIBUTE_SUMMARY_COLS].Split(',').ToList();
+                var columns = config[ATTRIBUTE_SUMMARY_COLS]?.Split(',').ToList() ?? new List<string>();
                 foreach (var col in SUMMARY_COLUMNS_DICT.Keys)
                 {
                     if (columns.Contains(col))
@@ -596,7 +596,9 @@ namespace RalvaVik.Recommendation
                 // and zero maps to false when filtering resolved or unresolved alerts.
                 var alerts = appDesignerApi.GetRecommendationAlerts(rules.Select(r => r.Id).ToList(), (statusFilterValue == null || statusFilterValue < 0) ? (bool?)null : Convert.ToBoolean(statusFilterValue), lastXDays: lastXDays, filter: config[ATTRIBUTE_FILTER]);
 
-                var fieldNames = config[ATTRIBUTE_FIELDS]?.Split(',') ?? new string[0];
+                // A missing field list means every control of the selected rules, as in
+                // GetOutputAttributes.
+                var fieldNames = config[ATTRIBUTE_FIELDS]?.Split(',') ?? rules.SelectMany(r => appDesignerApi.GetControls(r.Id)).Select(f => legalize(f.Name)).Distinct().ToArray();
                 foreach (var alert in alerts)
                 {
                     var alertObj = new JObject();
@@ -887,6 +889,9 @@ namespace RalvaVik.Recommendation
 
                 obj.Add("ChangeVsPrevInterval", Math.Abs(change));
                 obj.Add("ChangeDirection", direction);
+
+                foreach (var property in obj.Properties().Where(p => !SummaryColumns.Contains(p.Name)).ToList())
+                    property.Remove();
 
                 previousIntervalChange = change;
                 AvgCountPerEntity = summaryItem.AvgCountPerEntity;

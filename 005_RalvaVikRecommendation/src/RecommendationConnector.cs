@@ -111,7 +111,7 @@ namespace RalvaVik.Recommendation
                     {
                         long result;
                         if (long.TryParse(recommendationIdAttribute.Value, out result))
-                            recommendationIdAttribute.Value = categories.FirstOrDefault(r => r.Id == result).UniversalId.ToString();
+                            recommendationIdAttribute.Value = categories.FirstOrDefault(r => r.Id == result)?.UniversalId.ToString();
                     }
 
                     recommendationIdAttribute.Options = categories.Select(r => new XMIoT.Framework.Settings.Option() { DisplayMemeber = r.Name, ValueMemeber = r.UniversalId.ToString() }).ToList();
@@ -256,6 +256,7 @@ namespace RalvaVik.Recommendation
 
         public void Receive(string endpointName, JArray events)
         {
+            tasks.RemoveAll(t => t.IsCompleted);
             foreach (JObject e in events)
             {
                 try
@@ -273,13 +274,21 @@ namespace RalvaVik.Recommendation
                         }
                     }
 
-                    // Field updates run in the background; failures inside the task are not caught
-                    // here and only surface when Destroy waits on the tasks.
+                    // Field updates run in the background; a failure inside the task is published as
+                    // an error when it happens.
                     tasks.Add(Task.Run(async () =>
                     {
-                        // The whole event, including the alert id and Comments, is sent as the
-                        // field payload.
-                        await this.appDesignerApi.UpdateRecommendationAlertFieldsAsync(long.Parse(e[INPUT_ATTRIBUTE_ALERT_ID]?.ToString()), e.ToString());
+                        try
+                        {
+                            // The whole event, including the alert id and Comments, is sent as the
+                            // field payload.
+                            await this.appDesignerApi.UpdateRecommendationAlertFieldsAsync(long.Parse(e[INPUT_ATTRIBUTE_ALERT_ID]?.ToString()), e.ToString());
+                        }
+                        catch (Exception ex)
+                        {
+                            OnPublishError?.Invoke(this, new XMIoT.Framework.OnErrorArgs(UniqueId, DateTime.UtcNow, "UpdateRecommendationAlertFields",
+                                "Failed to Update Recommendation Alert Fields $" + e[INPUT_ATTRIBUTE_ALERT_ID]?.ToString(), ex.Message, new JArray(e)));
+                        }
                     }));
                 }
 
@@ -297,8 +306,7 @@ namespace RalvaVik.Recommendation
 
         public void Destroy()
         {
-            // Blocks until every queued field update completes; a faulted task makes WaitAll throw
-            // an AggregateException.
+            // Blocks until every queued field update completes.
             Task.WaitAll(tasks.ToArray());
         }
 

@@ -48,7 +48,7 @@ namespace RalvaVik.Recommendation
         {
             get
             {
-                return config[ATTRIBUTE_URL].EndsWith("/") ? config[ATTRIBUTE_URL] + "hubs/integration" : config[ATTRIBUTE_URL] + "/hubs/integration";
+                return Url.EndsWith("/") ? Url + "hubs/integration" : Url + "/hubs/integration";
             }
         }
 

@@ -142,7 +142,7 @@ namespace RalvaVik.Recommendation
 
             var thisOutputAttributes = GetAllOutputAttributes();
             columns.Options = thisOutputAttributes.Select(i => new Option { DisplayMemeber = i.Name, ValueMemeber = i.Name }).ToList();
-            if (!string.IsNullOrEmpty(columns.Value) && !columns.Options.Any(c => c.ValueMemeber == EntityIdAttribute.Value))
+            if (!string.IsNullOrEmpty(columns.Value) && columns.Value.Split(',').Any(v => !columns.Options.Any(c => c.ValueMemeber == v)))
                 columns.Value = string.Join(",", columns.Value.Split(',').Where(c => thisOutputAttributes.Any(i => i.Name == c)));
 
             return settings.ToString();
@@ -217,12 +217,18 @@ namespace RalvaVik.Recommendation
                 // swallowed so the loop condition, not an exception, ends the wait.
                 while (!this.stopSource.IsCancellationRequested)
                 {
-                    await connection.StartAsync(this.stopSource.Token);
+                    try
+                    {
+                        await connection.StartAsync(this.stopSource.Token);
+                    }
+                    catch (Exception ex)
+                    {
+                    }
                     if (connection.State != HubConnectionState.Connected)
                     {
                         try
                         {
-                            await Task.Delay(UnendingRetryPolicy.GetRetryDelay(++retries).Milliseconds, this.stopSource.Token);
+                            await Task.Delay(UnendingRetryPolicy.GetRetryDelay(++retries), this.stopSource.Token);
                         }
                         catch (Exception ex)
                         {
@@ -262,7 +268,7 @@ namespace RalvaVik.Recommendation
                 var rules = this.appDesignerApi.GetRecommendationsAsync(this.UniqueId, this.stopSource.Token).GetAwaiter().GetResult();
                 // Rules are sorted by executionOrder. RunRule depends on this order, because the
                 // first rule in order to claim an entity wins when execution order is enabled.
-                this.rules = rules.Select(r => new Rule(r.Id, r.RecommendationId, r.Name, r.Title, r.Description, RalvaVik.Filter.Parser.ExpressionReader.Evaluate(r.Filter),
+                var loadedRules = rules.Select(r => new Rule(r.Id, r.RecommendationId, r.Name, r.Title, r.Description, RalvaVik.Filter.Parser.ExpressionReader.Evaluate(r.Filter),
                     r.AutoResolve, r.Recommendation.EnableExecutionOrder, r.ExecutionOrder)).OrderBy(r => r.executionOrder).ToArray();
                 foreach (var rule in rules)
                 {
@@ -276,11 +282,11 @@ namespace RalvaVik.Recommendation
                 }
 
                 //Initialize our variables and context
-                this.variables = new Dictionary<long, Variables>();
+                var variables = new Dictionary<long, Variables>();
                 // The master context declares every variable and every output field with a null
                 // value and its declared type. Receive copies it per event, so parsers can bind to
                 // any name even when an event lacks that field.
-                this.contextMaster = new Context();
+                var contextMaster = new Context();
                 foreach (var recSet in recommendations.Values)
                 {
                     foreach (RecommendationVariable rv in recSet)
@@ -310,6 +316,12 @@ namespace RalvaVik.Recommendation
                     }
                     variables.Add(recKVP.Key, variableSet);
                 }
+
+                // Rules, variables and context are swapped in together once all are built, so
+                // Receive never sees a half-built set.
+                this.variables = variables;
+                this.contextMaster = contextMaster;
+                this.rules = loadedRules;
             }
             catch (Exception ex)
             {
@@ -350,7 +362,7 @@ namespace RalvaVik.Recommendation
                     {
                         i++;
 
-                        if (expression[i] == '.')
+                        if (i < expression.Length && expression[i] == '.')
                         {
                             nameStart = i;
                         }
@@ -363,7 +375,7 @@ namespace RalvaVik.Recommendation
                         {
                             i++;
 
-                            if (expression[i] == '}')
+                            if (i < expression.Length && expression[i] == '}')
                             {
                                 nameEnd = i;
                             }
@@ -512,7 +524,7 @@ namespace RalvaVik.Recommendation
                 var rules = this.rules ?? new Rule[0] { };
                 // Shared across all rules in this batch, so an entity claimed by an earlier rule
                 // of the same recommendation is skipped by later ones.
-                var ignore = new HashSet<int>();
+                var ignore = new HashSet<(string, long?)>();
                 bool updateRules = false;
                 IList<RecommendationAlert> openAlerts = new List<RecommendationAlert>();
 
@@ -549,7 +561,7 @@ namespace RalvaVik.Recommendation
         /// Returns false only when the server reports the rule as not found. That return also stops
         /// processing the remaining events for this rule.
         /// </summary>
-        private bool RunRule(Rule rule, List<JObject> eventObjects, HashSet<int> ignore, IList<RecommendationAlert> openAlerts)
+        private bool RunRule(Rule rule, List<JObject> eventObjects, HashSet<(string, long?)> ignore, IList<RecommendationAlert> openAlerts)
         {
             int i;
             //If rule is included in variables collection (i.e. not custom) create our variables on object
@@ -586,7 +598,7 @@ namespace RalvaVik.Recommendation
                         // With execution order enabled, only the first rule in order for a given
                         // entity and recommendation raises an alert. Add returns false when that
                         // key is already taken.
-                        if (!ignore.Add(entityId.GetHashCode() + rule.recommendationId.GetHashCode()))
+                        if (!ignore.Add((entityId, rule.recommendationId)))
                         {
                             continue;
                         }
@@ -675,7 +687,7 @@ namespace RalvaVik.Recommendation
 
             if (string.IsNullOrWhiteSpace(config[ATTRIBUTE_ENTITY_ID]))
                 errors.Add($"Error {codeSend++}: Entity Identifier is not specified.");
-            else if (!GetOutputAttributes(InputEndpoint, parameters).Any(a => a.Name == config[ATTRIBUTE_ENTITY_ID]))
+            else if (!GetParentOutputs().Any(a => a.Name == config[ATTRIBUTE_ENTITY_ID]))
             {
                 errors.Add($"Error {codeSend++}: Entity Identifier is not found in Input payload.");
             }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using AgentHost;
 using AppDesigner.Integration.Api;
 using Newtonsoft.Json.Linq;
 using XMIoT.Framework;
@@ -11,6 +13,9 @@ namespace RalvaVik.Tests
     {
         private static List<JToken> Rows(List<OnPublishArgs> published, string endpoint = "Output") =>
             published.Where(p => p.Endpoint == endpoint).SelectMany(p => p.Values).ToList();
+
+        private static JObject Control(Host host, string key) =>
+            JObject.Parse(host.Template()).Descendants().OfType<JObject>().Single(c => (string)c["Key"] == key);
 
         [Fact]
         public void TriggerRaisesRepeatsAndAutoResolvesAlerts()
@@ -31,6 +36,18 @@ namespace RalvaVik.Tests
         }
 
         [Fact]
+        public void TriggerStartWaitsForTheServerUntilDestroyed()
+        {
+            var host = Samples.Load("trigger");
+            host.File.Parameters["Url"] = "http://127.0.0.1:1";
+            host.Agent.Create(new Configuration { Parameters = host.File.Parameters });
+            var start = Task.Run(host.Agent.Start);
+            Assert.False(start.Wait(1000));
+            host.Agent.Destroy();
+            Assert.True(start.Wait(5000));
+        }
+
+        [Fact]
         public void ReadPublishesAlertsWithFieldsAndSummary()
         {
             using var server = new StandIn();
@@ -41,6 +58,11 @@ namespace RalvaVik.Tests
             Assert.Equal(6, Rows(published).Count);
             var summary = Rows(published, "Summary");
             Assert.Contains(summary, s => (string)s["RuleName"] == "Too warm" && (int)s["IntervalIndex"] == -1 && (int)s["TotalCount"] == 1);
+
+            var allFields = server.Load("read");
+            allFields.File.Parameters.Remove("AdditionalFields");
+            var declared = allFields.Agent.GetOutputAttributes("Output", allFields.File.Parameters).Select(a => a.Name).OrderBy(n => n);
+            Assert.Equal(declared, ((JObject)Rows(Samples.Run(allFields)).First()).Properties().Select(p => p.Name).OrderBy(n => n));
         }
 
         [Fact]
@@ -62,6 +84,12 @@ namespace RalvaVik.Tests
             Assert.Equal("Door was left open", alert.Comments);
             Assert.Equal("11.2", alert.ControlValue.Single(v => v.Control.Name == "Measured Temperature").Value);
             Assert.Equal("True", alert.ControlValue.Single(v => v.Control.Name == "Door Closed").Value);
+
+            var errors = new List<OnErrorArgs>();
+            var unknown = server.Load("update");
+            unknown.Error += errors.Add;
+            unknown.Run(new[] { "{\"endpoint\": \"Input\", \"events\": [{\"NotificationID\": 999, \"Inspector\": \"Dana\"}]}" });
+            Assert.Single(errors);
         }
 
         [Fact]
@@ -73,6 +101,7 @@ namespace RalvaVik.Tests
             Assert.Equal(new[] { 1, 1, 1, 0 }, rows.Select(r => (int)r["Inspector_Count"]));
             Assert.Equal(new[] { 1, 0, 1, 0 }, rows.Select(r => (int)r["Measured Temperature_Count"]));
             Assert.Equal("Down", (string)rows[1]["Measured Temperature_ChangeDirection"]);
+            Assert.Equal("Up", (string)rows[2]["Measured Temperature_ChangeDirection"]);
         }
 
         [Fact]
@@ -108,15 +137,30 @@ namespace RalvaVik.Tests
         [InlineData("update", "RuleIds", "Output", "Door Closed:Boolean")]
         [InlineData("metrics", "CountFields", "Output", "Inspector_Count:Double")]
         [InlineData("getactionrequestsform", "FormId", "Output", "RequestId:Long")]
-        [InlineData("closeactionrequest", "ActionIdAttr", "Output", "RequestId:String")]
+        [InlineData("closeactionrequest", "ActionIdAttr", "Output", "RequestId:Long")]
         public void ConfigurePathListsServerChoices(string agent, string control, string endpoint, string output)
         {
             using var server = new StandIn();
             var host = server.Load(agent);
-            var template = JObject.Parse(host.Template());
-            Assert.NotEmpty(template.Descendants().OfType<JObject>().Single(c => (string)c["Key"] == control)["Options"]);
+            Assert.NotEmpty(Control(host, control)["Options"]);
             Assert.Empty(host.Agent.Validate(host.File.Parameters));
             Assert.Contains(output, host.Agent.GetOutputAttributes(endpoint, host.File.Parameters).Select(a => a.ToString()));
+        }
+
+        [Fact]
+        public void ConfigureChecksSelectionsAgainstTheInputs()
+        {
+            using var server = new StandIn();
+            var trigger = server.Load("trigger");
+            trigger.File.Parameters["ColumnsToReturn"] = "Pressure,Humidity";
+            Assert.Empty(trigger.Agent.Validate(trigger.File.Parameters));
+            Assert.Equal("Pressure", (string)Control(trigger, "ColumnsToReturn")["Value"]);
+
+            Assert.Contains("RequestId", Control(server.Load("closeactionrequest"), "ActionIdAttr")["Options"].Select(o => (string)o["ValueMemeber"]));
+
+            var read = server.Load("read");
+            read.File.Parameters.Remove("SummaryColumns");
+            Assert.Empty(read.Agent.GetOutputAttributes("Summary", read.File.Parameters));
         }
 
         [Fact]
@@ -125,12 +169,17 @@ namespace RalvaVik.Tests
             using var server = new StandIn();
             var host = server.Load("update");
             host.File.Parameters["Key"] = "wrong-key";
-            var template = JObject.Parse(host.Template());
-            Assert.Contains("Unauthorized", (string)template.Descendants().OfType<JObject>().Single(c => (string)c["Key"] == "RecommendationId")["HelpText"]);
+            Assert.Contains("Unauthorized", (string)Control(host, "RecommendationId")["HelpText"]);
+
+            var staleRecommendation = server.Load("update");
+            staleRecommendation.File.Parameters["RecommendationId"] = "999";
+            Assert.Equal("", (string)Control(staleRecommendation, "RecommendationId")["HelpText"]);
 
             var form = server.Load("getactionrequestsform");
             form.File.Parameters.Remove("FormId");
             Assert.Contains("Error 1: Recommendation Form is not selected.", form.Agent.Validate(form.File.Parameters));
+            form.File.Parameters["FormId"] = "999";
+            Assert.Equal("", (string)Control(form, "ADUri")["HelpText"]);
         }
     }
 }

@@ -210,8 +210,7 @@ namespace RalvaVik.Recommendation.Calculations {
         }
 
         /// <summary>
-        /// Unlike the time variant, the direction here compares this period's signed percent
-        /// against the previous row's stored percent, not against zero.
+        /// As in the time variant, the direction follows the sign of the change in count.
         /// </summary>
         private Tuple<double?, string> PercentChangeFromPreviousCount(JObject current, JObject previous, string field, bool nullOnZero) {
             int currentValue = int.Parse(current[field + "_Count"].ToString());
@@ -230,15 +229,11 @@ namespace RalvaVik.Recommendation.Calculations {
                 if (previousValue == 0) {//check to avoid divide by zero exception
                     // Integer multiplication, so a current count of 3 gives 300.
                     percent = currentValue * 100;
-                    // The previous row stores the absolute value, so the comparison is against an
-                    // unsigned number.
-                    string previousDirectionValue = previous[field + "_PercentChange"].ToString();
-                    direction = Direction(percent, previousDirectionValue, nullOnZero);
+                    direction = Direction(percent, nullOnZero);
                 }
                 else {
                     percent = ((double)currentValue - previousValue) / previousValue * 100;
-                    string previousDirectionValue = previous[field + "_PercentChange"].ToString();
-                    direction = Direction(percent, previousDirectionValue, nullOnZero);
+                    direction = Direction(percent, nullOnZero);
                 }
 
             }
@@ -271,7 +266,7 @@ namespace RalvaVik.Recommendation.Calculations {
         private string Direction(double value, bool nullOnZero) {
             if (value > 0) {
                 return "Up";
-            }else if (nullOnZero) {
+            }else if (nullOnZero && value == 0) {
                 return "null";
             }
 
