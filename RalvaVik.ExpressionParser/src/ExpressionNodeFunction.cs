@@ -490,7 +490,7 @@ namespace RalvaVik.ExpressionParser
                 case Function.Abs:
                     // Every numeric input is widened to double first, so the result is a double
                     // for int and long inputs too.
-                    return Math.Abs((double)Convert.ToDouble(Arguments[0].GetValue(context, name)));
+                    return Math.Abs(Convert.ToDouble(Arguments[0].GetValue(context, name)));
                 case Function.Sqr:
                     return Math.Sqrt(Convert.ToDouble(Arguments[0].GetValue(context, name)));
                 case Function.Power:
@@ -535,7 +535,6 @@ namespace RalvaVik.ExpressionParser
                     // halves swapped.
                     return new string(Arguments[0].GetValue(context, name).ToString().ToCharArray().Reverse().ToArray());
                 case Function.Remove:
-                    string inputString = Arguments[0].GetValue(context, name).ToString();
                     if (Arguments.Length == 2)
                     {
                         // With two arguments, everything from the index to the end of the string
@@ -737,14 +736,14 @@ namespace RalvaVik.ExpressionParser
         }
 
         /// <summary>
-        /// Returns midnight on the most recent startOfWeek day on or before dt, so dt itself is
-        /// returned when it already falls on that day.
-        /// </summary>
-        /// <summary>
         /// Calendar months from the month of then to the month of date, year included.
         /// </summary>
         private static int MonthsBetween(DateTime date, DateTime then) => (date.Year - then.Year) * 12 + date.Month - then.Month;
 
+        /// <summary>
+        /// Returns midnight on the most recent startOfWeek day on or before dt, so dt itself is
+        /// returned when it already falls on that day.
+        /// </summary>
         public DateTime StartOfWeek(DateTime dt, DayOfWeek startOfWeek)
         {
             // This is the difference of the DayOfWeek enum values, with Sunday as 0. For example,

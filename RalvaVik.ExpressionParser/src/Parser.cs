@@ -231,15 +231,15 @@ namespace RalvaVik.ExpressionParser
                     }
                     index++;
                 }
-                var end2 = index;
+                var numberEnd = index;
                 double numValue;
                 if (hasDecimal)
                 {
-                    numValue = double.Parse(Expression.Substring(start, end2 - start), System.Globalization.CultureInfo.InvariantCulture);
+                    numValue = double.Parse(Expression.Substring(start, numberEnd - start), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    numValue = long.Parse(Expression.Substring(start, end2 - start));
+                    numValue = long.Parse(Expression.Substring(start, numberEnd - start));
                 }
                 numValue = numValue * sign;
                 return new SubExpression()
@@ -253,8 +253,8 @@ namespace RalvaVik.ExpressionParser
                 int start = index;
                 index++;
                 while (index < end && char.IsLetterOrDigit(Expression[index])) index++;
-                int end2 = index;
-                var word = Expression.Substring(start, end2 - start);
+                int wordEnd = index;
+                var word = Expression.Substring(start, wordEnd - start);
                 // A word immediately followed by '(' is a function call; the name must match a
                 // Function member exactly, including case.
                 if (index < end && Expression[index] == '(')
@@ -345,9 +345,9 @@ namespace RalvaVik.ExpressionParser
                     }
                     index = IncrementCarefully(index, end, "No end to string literal.");
                 }
-                int end2 = index;
+                int stringEnd = index;
                 index++;
-                var str = Expression.Substring(start, end2 - start);
+                var str = Expression.Substring(start, stringEnd - start);
                 return new SubExpression()
                 {
                     index = index,

@@ -103,7 +103,7 @@ namespace RalvaVik.ExpressionParser.Enums
         }
     }
  
-    public static class FunctionExtensions
+    public static class TypesExtensions
     {
         /// <summary>
         /// Int and Long count as whole; Double is numeric but not whole.
