@@ -252,9 +252,8 @@ namespace RalvaVik.DerivedColumn
             catch(Exception) { }
 
             new Populator(parameters, true).Populate(settings);
-            string newConfig = settings.ToString();
 
-            return newConfig;
+            return settings.ToString();
         }
 
         public string GetConfigurationTemplate(string template, IDictionary<string, string> parameters, string activeControl, int activeIndex)
@@ -266,8 +265,8 @@ namespace RalvaVik.DerivedColumn
             var grid = (EditList)settings.Find(EditGridParam);
             var list = GetInputAttributes(InputEndpoint, parameters);
 
-            var ScriptParameter = grid.Find<ScriptBox>(ExpressionParam);
-            ScriptParameter.ScriptKeywords = list.Select(o => new ScriptKeyword { Caption = o.Name, Name = o.Name, Type = o.Type.ToString() }).ToList();
+            var scriptParameter = grid.Find<ScriptBox>(ExpressionParam);
+            scriptParameter.ScriptKeywords = list.Select(o => new ScriptKeyword { Caption = o.Name, Name = o.Name, Type = o.Type.ToString() }).ToList();
 
             var colSettings = (DropDown)grid.Columns[0];
             colSettings.Options = list.Select(i => new Option { DisplayMemeber = i.Name, ValueMemeber = i.Name }).ToList();
@@ -311,8 +310,7 @@ namespace RalvaVik.DerivedColumn
 
             VerifyList(list, ref validationMapOutputs);
 
-            var response = list;
-            return response;
+            return list;
         }
 
         public bool IsValidCSharp(string str)
@@ -348,7 +346,7 @@ namespace RalvaVik.DerivedColumn
 
                     try
                     {
-                        keptEvents = (JArray)events.Keep(validationMapOutputs);
+                        keptEvents = events.Keep(validationMapOutputs);
                     }
                     catch (Exception ex)
                     {

@@ -18,7 +18,7 @@ namespace RalvaVik.DerivedColumn
             var interpreter = new Interpreter();
             try
             {
-                var lamb = interpreter.Parse(expression, GetParameters(inputAttributes));
+                interpreter.Parse(expression, GetParameters(inputAttributes));
             }
             catch (Exception ex)
             {
@@ -113,7 +113,6 @@ namespace RalvaVik.DerivedColumn
                 {
                     Lambda lamb = null;
                     Interpreter interpreter = new Interpreter();
-                    Dictionary<string, string> ExpressionVariables = new Dictionary<string, string>();
                     string compiledExpression = derivedColumn.ParseVariableExpression(expression, row);
                     compiledExpression = compiledExpression.Replace("\r", "").Replace("\n", "").Trim();
                     lamb = interpreter.Parse(compiledExpression, GetParameters(inputAttributes));
@@ -202,7 +201,7 @@ namespace RalvaVik.DerivedColumn
 
         public static Newtonsoft.Json.Linq.JArray Keep(this Newtonsoft.Json.Linq.JArray queryTable, Dictionary<Attribute, string> attributes)
         {
-            Newtonsoft.Json.Linq.JArray Keep = new Newtonsoft.Json.Linq.JArray();
+            Newtonsoft.Json.Linq.JArray kept = new Newtonsoft.Json.Linq.JArray();
             foreach (Newtonsoft.Json.Linq.JObject row in queryTable)
             {
                 Newtonsoft.Json.Linq.JObject preserved = new Newtonsoft.Json.Linq.JObject();
@@ -210,9 +209,7 @@ namespace RalvaVik.DerivedColumn
                 {
                     if (prop.Key.Contains("NEW_"))
                     {
-                        var columnName = prop.Key;
-                        columnName = replaceFlags(columnName);
-                        preserved.Add(columnName, prop.Value);
+                        preserved.Add(replaceFlags(prop.Key), prop.Value);
                     }
                 }
 
@@ -228,9 +225,9 @@ namespace RalvaVik.DerivedColumn
                     }
                     catch { }
                 }
-                Keep.Add(preserved);
+                kept.Add(preserved);
             }
-            return queryTable = Keep;
+            return kept;
         }
 
         public static Parameter[] GetParameters(Dictionary<Attribute, string> attributes)

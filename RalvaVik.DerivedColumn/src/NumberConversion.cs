@@ -18,7 +18,7 @@ namespace RalvaVik.DerivedColumn
         public static string NumberToWords(int number)
         {
             if (number < 0)
-                return "Minus" + NumberToWords((long)-(long)number);
+                return "Minus" + NumberToWords(-(long)number);
             return NumberToWords((long)number);
         }
 
