@@ -20,7 +20,7 @@ namespace RalvaVik.Join
         private const string TypeParam = "Type"; //[INNER, LEFT OUTER, RIGHT OUTER, OUTER]
         private const string SelectListParam = "SelectList";
         private const string OnParam = "On";
-        #region OnOperose
+        #region OnOperands
         private const string LeftOperandParam = "LeftOperand";
         private const string RightOperandParam = "RightOperand";
         private const string DateDiffUnitParam = "DateDiffUnit"; //["Hour","Minute","Second"]
@@ -276,8 +276,6 @@ namespace RalvaVik.Join
         public IEnumerable<Attribute> GetOutputAttributes(string endpoint, IDictionary<string, string> parameters)
         {
             config = new Configuration { Parameters = parameters };
-            List<Attribute> outputs = new List<Attribute>();
-
             // A missing prefix defaults to "L" or "R", matching Create.
             leftPrefix = config[LeftPrefixParam] ?? "L"; rightPrefix = config[RightPrefixParam] ?? "R";
             isPrefixDupsOnly = (config.Parameters.Any(p => p.Key == IsPrefixDupsOnlyParam) ? bool.Parse(config[IsPrefixDupsOnlyParam]) : false);
@@ -303,8 +301,7 @@ namespace RalvaVik.Join
                     );
 
                 // Union merges the left and right outputs into one list for the output attributes.
-                outputs = leftOutputs.Union(rightOutputs).ToList();
-                return outputs;
+                return leftOutputs.Union(rightOutputs).ToList();
             }
             else
                 return Array.Empty<Attribute>();
@@ -391,13 +388,13 @@ namespace RalvaVik.Join
             }
 
             //Assert all columns used in left & right conjuctions exist
-            Grid thisRow = new Grid { Value = parameters.ContainsKey(OnParam) ? parameters[OnParam] : null };
-            if (thisRow.Rows.Any())
+            Grid onGrid = new Grid { Value = parameters.ContainsKey(OnParam) ? parameters[OnParam] : null };
+            if (onGrid.Rows.Any())
             {
                 // Left operands are checked only against left aliases and right operands only
                 // against right aliases.
-                IEnumerable<string> missingLeftOperands = thisRow.Rows.Select(row => (string)row[LeftOperandParam]).Where(leftOp => !leftInputsAliased.Any(l => l == leftOp));
-                IEnumerable<string> missingRightOperands = thisRow.Rows.Select(row => (string)row[RightOperandParam]).Where(rightOp => !rightInputsAliased.Any(l => l == rightOp));
+                IEnumerable<string> missingLeftOperands = onGrid.Rows.Select(row => (string)row[LeftOperandParam]).Where(leftOp => !leftInputsAliased.Any(l => l == leftOp));
+                IEnumerable<string> missingRightOperands = onGrid.Rows.Select(row => (string)row[RightOperandParam]).Where(rightOp => !rightInputsAliased.Any(l => l == rightOp));
 
                 IEnumerable<string> missingJoins = missingLeftOperands.Concat(missingRightOperands);
 

@@ -92,7 +92,7 @@ namespace RalvaVik.Join.Windowed
                 }
 
                 // An array is emitted only when at least one record went unmatched.
-                if (((JContainer)unmatched).Count > 0)
+                if (unmatched.Count > 0)
                     EmitOnStale(unmatched);
             }
             catch (Exception e)
