@@ -40,7 +40,7 @@ namespace RalvaVik.Windowing
         #endregion
 
         #region Windows
-        private Subject<JToken> windowFunc;
+        private Subject<JToken> windowInput;
         private IObservable<IList<JToken>> windowResult;
         private IDisposable windowSubscription;
         #endregion
@@ -73,7 +73,7 @@ namespace RalvaVik.Windowing
         {
             //Dispose Windows
             windowSubscription?.Dispose();
-            windowFunc?.Dispose();
+            windowInput?.Dispose();
         }
 
         public string GetConfigurationTemplate(string template, IDictionary<string, string> parameters)
@@ -189,7 +189,7 @@ namespace RalvaVik.Windowing
         {
             // The buffer is built lazily on the first non-empty batch, because the window size may
             // have to be read from the first record.
-            if (windowFunc == null && events.Count > 0)
+            if (windowInput == null && events.Count > 0)
             {
                 string WindowSize = config[WindowSizeParam];
                 // When the configured size is not a number, it is treated as a field name and read
@@ -198,14 +198,14 @@ namespace RalvaVik.Windowing
                     double.TryParse(events[0]?[WindowSize]?.ToString(), out size);
                 }
                 TimeSpan windowUnits = GetTimeSpan(config[WindowUnitParam], size.ToString());
-                windowFunc = new Subject<JToken>();
+                windowInput = new Subject<JToken>();
                 // Buffer emits a list every windowUnits, including empty lists when nothing
                 // arrived. WindowPublish skips those.
-                windowResult = windowFunc.Buffer(windowUnits);
+                windowResult = windowInput.Buffer(windowUnits);
                 windowSubscription = windowResult.Subscribe(WindowPublish);
             }
             foreach (JToken token in events)
-                windowFunc.OnNext(token);
+                windowInput.OnNext(token);
         }
 
         public void Start()
@@ -271,7 +271,7 @@ namespace RalvaVik.Windowing
             {
                 try
                 {
-                    JArray windowJson = new JArray((object)window);
+                    JArray windowJson = new JArray(window);
                     var tokens = new JArray();
                     // Split window into groups of rows
                     Dictionary<string, Tuple<Columns, Rows>> groupedWindow = windowJson.GroupByWithDictionary(GroupBy.ToList(), inputAttributes);
@@ -296,7 +296,7 @@ namespace RalvaVik.Windowing
                 }
                 catch(Exception error)
                 {
-                    OnPublishError?.Invoke(this, new OnErrorArgs(UniqueId, DateTime.UtcNow, "RalvaVik.Windowing.Aggregate.WindowPublish", error.Message, error.InnerException?.Message, new JArray((object)window)));
+                    OnPublishError?.Invoke(this, new OnErrorArgs(UniqueId, DateTime.UtcNow, "RalvaVik.Windowing.Aggregate.WindowPublish", error.Message, error.InnerException?.Message, new JArray(window)));
                 }
             }
         }

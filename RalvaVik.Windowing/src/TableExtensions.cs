@@ -21,7 +21,7 @@ namespace RalvaVik.Windowing
 
             foreach (JObject row in queryTable)
             {
-                Columns tempCol = new Columns();
+                Columns groupColumns = new Columns();
                 foreach (var column in row)
                 {
                     if (columns.Contains(column.Key))
@@ -29,20 +29,20 @@ namespace RalvaVik.Windowing
                         // A null in a group, absent or a JSON null token, stands in as the text "null".
                         if(column.Value == null || column.Value.Type == JTokenType.Null)
                         {
-                            tempCol.Add(column.Key, "null");
+                            groupColumns.Add(column.Key, "null");
                         }
                         else
                         {
                             // Every field of a record must have a matching attribute, otherwise
                             // First throws and the whole window fails.
                             Type type = attributes.First(a => a.Name == column.Key).Type.GetActualType();
-                            tempCol.Add(column.Key, column.Value.ToObject(type));
+                            groupColumns.Add(column.Key, column.Value.ToObject(type));
                         }
                     }
                 }
-                if (!groupedRows.ContainsKey(tempCol.CombinedColumnValue))
+                if (!groupedRows.ContainsKey(groupColumns.CombinedColumnValue))
                 {
-                    groupedRows.Add(tempCol.CombinedColumnValue, new Tuple<Columns, Rows>( tempCol, new Rows()));
+                    groupedRows.Add(groupColumns.CombinedColumnValue, new Tuple<Columns, Rows>( groupColumns, new Rows()));
                 }
 
                 List<DataPoint> rowValues = new List<DataPoint>();
@@ -58,7 +58,7 @@ namespace RalvaVik.Windowing
                         rowValues.Add(new DataPoint(value.Key, value.Value.ToObject(type)));
                     }
                 }
-                groupedRows[tempCol.CombinedColumnValue].Item2.Add(rowValues);
+                groupedRows[groupColumns.CombinedColumnValue].Item2.Add(rowValues);
 
             }
             return groupedRows;
@@ -76,7 +76,7 @@ namespace RalvaVik.Windowing
                 returnValue += splitter;
                 returnValue += values[i];
             }
-            return returnValue.ToString();
+            return returnValue;
         }
 
         public static Type GetActualType(this Types type)

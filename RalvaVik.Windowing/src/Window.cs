@@ -29,7 +29,7 @@ namespace RalvaVik.Windowing
         private Configuration config;
         private IList<IDisposable> windowSubscriptions;
         private IDictionary<string, Subject<JToken>> partitions;
-        private Dictionary<string, IList<string>> tempCollection;
+        private Dictionary<string, IList<string>> distinctValues;
         #endregion
 
         #region Interfaces
@@ -49,7 +49,7 @@ namespace RalvaVik.Windowing
         {
             config = configuration;
             partitions = new Dictionary<string, Subject<JToken>>();
-            tempCollection = new Dictionary<string, IList<string>>();
+            distinctValues = new Dictionary<string, IList<string>>();
             windowSubscriptions = new List<IDisposable>();
         }
         /// <summary>
@@ -124,17 +124,17 @@ namespace RalvaVik.Windowing
                 // otherwise the key is the chosen field's value as text.
                 var partition = bool.Parse(config[EnablePartitionParam] ?? "False") ? e[config[PartitionByParam]]?.ToString() ?? "" : "Default";
                 Subject<JToken> subject;
-                IList<string> tempValues;
+                IList<string> seenValues;
 
                 // The first event for a key creates that key's own subject, buffer and distinct
                 // list, so each partition batches independently.
                 if (!partitions.Keys.Contains(partition))
                 {
-                    var subject2 = new Subject<JToken>();
+                    var partitionSubject = new Subject<JToken>();
                     if (string.IsNullOrWhiteSpace(config[WindowOperationTypeParam]) || config[WindowOperationTypeParam] == "Time")
                     {
                         var timespan = GetTimeSpan(config[WindowUnitParam], config[WindowSizeParam]);
-                        var window = subject2.Buffer(timespan);
+                        var window = partitionSubject.Buffer(timespan);
                         windowSubscriptions.Add(
                             window.Subscribe(WindowPublish));
                     }
@@ -142,29 +142,29 @@ namespace RalvaVik.Windowing
                     {
                         // The count buffer emits once WindowSize events have arrived; with no size
                         // set, every event is published alone.
-                        var count = subject2.Repeat();
+                        var count = partitionSubject.Repeat();
                         var window = count.Buffer(int.Parse(config[WindowSizeParam] ?? "1"));
                         windowSubscriptions.Add(
                            window.Subscribe(WindowPublish));
                     }
-                    partitions.Add(partition, subject2);
-                    lock (tempCollection)
-                        tempCollection.Add(partition, new List<string>());
+                    partitions.Add(partition, partitionSubject);
+                    lock (distinctValues)
+                        distinctValues.Add(partition, new List<string>());
                 }
 
                 subject = partitions[partition];
-                tempValues = tempCollection[partition];
+                seenValues = distinctValues[partition];
 
                 // Distinct keeps the values seen since this partition's last publish, and a
                 // repeated value is dropped before it reaches the buffer.
                 if (bool.Parse(config[EnableDistinctParam] ?? "False"))//Distinct
                 {
                     var distinctField = e[config[DistinctByParam]]?.ToString();
-                    lock (tempCollection)
+                    lock (distinctValues)
                     {
-                        if (tempValues.Contains(distinctField))
+                        if (seenValues.Contains(distinctField))
                             continue;//Distinct
-                        tempValues.Add(distinctField);
+                        seenValues.Add(distinctField);
                     }
                 }
 
@@ -185,8 +185,8 @@ namespace RalvaVik.Windowing
                     // All events in a window came from one partition, so the first event's field
                     // gives back the key whose distinct list must be reset.
                     var partition = bool.Parse(config[EnablePartitionParam] ?? "False") ? window.First()[config[PartitionByParam]]?.ToString() ?? "" : "Default";
-                    lock (tempCollection)
-                        tempCollection[partition]?.Clear();
+                    lock (distinctValues)
+                        distinctValues[partition]?.Clear();
                 }
                 OnPublish(this, new OnPublishArgs(JArray.FromObject(window)));
             }
