@@ -131,7 +131,7 @@ namespace RalvaVik.Recommendation
             // the form message.
             try
             {
-                var rules = api.GetRulesWithForms();
+                api.GetRulesWithForms();
             }
             catch (Exception)
             {

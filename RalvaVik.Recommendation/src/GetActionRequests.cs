@@ -72,7 +72,7 @@ namespace RalvaVik.Recommendation
 
             var settings = Settings.Parse(template);
             new Populator(parameters, true).Populate(settings);
-            CheckBox paramEncryptedBox = (CheckBox)settings.Find("UseVariables");
+            CheckBox useVariablesBox = (CheckBox)settings.Find("UseVariables");
             TextBox adKeyBox = (TextBox)settings.Find("ADKey");
             TextBox adEndpointBox = (TextBox)settings.Find("ADUri");
             VariableBox adKeyVarBox = (VariableBox)settings.Find("ADKeyVar");
@@ -93,15 +93,15 @@ namespace RalvaVik.Recommendation
             formList.Visible = recIds.Visible = recList.Visible = false;
             // With UseVariables on, only the variable boxes are shown and required; the next line
             // mirrors this for the plain boxes.
-            adKeyVarBox.Visible = adEndpointVarBox.Visible = adKeyVarBox.Required = adEndpointVarBox.Required = paramEncryptedBox.Value;
-            adKeyBox.Visible = adEndpointBox.Visible = adKeyBox.Required = adEndpointBox.Required = !paramEncryptedBox.Value;
+            adKeyVarBox.Visible = adEndpointVarBox.Visible = adKeyVarBox.Required = adEndpointVarBox.Required = useVariablesBox.Value;
+            adKeyBox.Visible = adEndpointBox.Visible = adKeyBox.Required = adEndpointBox.Required = !useVariablesBox.Value;
             // Cleared on each render so an earlier error message does not outlive the input that
             // caused it.
             adEndpointBox.HelpText = adEndpointVarBox.HelpText = String.Empty;
 
             string adKey;
             string adUri;
-            if (paramEncryptedBox.Value)
+            if (useVariablesBox.Value)
             {
                 adKey = DecryptParameter(GetVariableValue(adKeyVarBox.Value));
                 adUri = GetVariableValue(adEndpointVarBox.Value);
@@ -169,7 +169,7 @@ namespace RalvaVik.Recommendation
 
                     if (formId.HasValue)
                     {
-                        recIds.Options = new List<Option>(); ;
+                        recIds.Options = new List<Option>();
                         recommendations = apiContext.GetRecommendationsWithFormId(formId);
                         string existingRecIds;
                         // Only a numeric first entry marks a stored list of internal Ids; these
@@ -361,21 +361,19 @@ namespace RalvaVik.Recommendation
 
                 foreach (ActionRequest actionRequest in actionRequests)
                 {
-                    JObject JOSubObject = new JObject();
+                    JObject requestObject = new JObject();
 
-                    JOSubObject.Add(new JProperty("RequestId", actionRequest.Id));
-                    JOSubObject.Add(new JProperty("AlertId", actionRequest.AlertId));
+                    requestObject.Add(new JProperty("RequestId", actionRequest.Id));
+                    requestObject.Add(new JProperty("AlertId", actionRequest.AlertId));
                     // Alert must be present in the response; a null Alert throws here and aborts
                     // the whole poll before anything is published.
-                    JOSubObject.Add(new JProperty("AlertDescription", actionRequest.Alert.Title));
-                    JOSubObject.Add(new JProperty("AlertComments", actionRequest.Alert.Comments));
-                    JOSubObject.Add(new JProperty("ActionRequested", actionRequest.Requested));
+                    requestObject.Add(new JProperty("AlertDescription", actionRequest.Alert.Title));
+                    requestObject.Add(new JProperty("AlertComments", actionRequest.Alert.Comments));
+                    requestObject.Add(new JProperty("ActionRequested", actionRequest.Requested));
 
-                    JObject JOSubObject1 = JOSubObject;
-                    JOSubObject1.Add(new JProperty("ActionParameters", actionRequest.Parameters));
+                    requestObject.Add(new JProperty("ActionParameters", actionRequest.Parameters));
 
-                    if (JOSubObject1 != null)
-                        results.Add(JOSubObject1);
+                    results.Add(requestObject);
                 }
 
                 // Published once per poll as a single array whose items carry the fields declared

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using XMIoT.Framework;
 using XMIoT.Framework.Settings;
-using Metric = RalvaVik.Recommendation.Calculations.Calculations;
 using Unit = RalvaVik.Recommendation.Calculations.Unit;
 using MetricType = RalvaVik.Recommendation.Calculations.MetricType;
 using Calculations = RalvaVik.Recommendation.Calculations;
@@ -40,7 +39,7 @@ namespace RalvaVik.Recommendation
         #endregion
         #region Fields
 
-        private Metric metrics;
+        private Calculations.Calculations metrics;
         private Configuration config;
         private AppDesigner.Integration.Api.RalvaVikAppDesignerIntegrationAPI appDesignerApi;
         private List<Rule> selectedRules = new List<Rule>();
@@ -282,11 +281,11 @@ namespace RalvaVik.Recommendation
 
                             alertsGrid.Value = grid.ToString();
 
-                            var alertsColumns = (((Setting)settings.Find(ATTRIBUTE_GRID)) as Grid).Columns.ToList();
+                            var alertsColumns = (settings.Find(ATTRIBUTE_GRID) as Grid).Columns.ToList();
                             var filterFieldOptions = fieldNames.ToList().Select(rule => new Option { DisplayMemeber = rule, ValueMemeber = rule }).ToList();
 
-                            ((alertsColumns.Find(s => s.Key == ATTRIBUTE_GRID_FROM) as DropDown).Options) = filterFieldOptions;
-                            ((alertsColumns.Find(s => s.Key == ATTRIBUTE_GRID_TO) as DropDown).Options) = filterFieldOptions;
+                            (alertsColumns.Find(s => s.Key == ATTRIBUTE_GRID_FROM) as DropDown).Options = filterFieldOptions;
+                            (alertsColumns.Find(s => s.Key == ATTRIBUTE_GRID_TO) as DropDown).Options = filterFieldOptions;
 
                         }
                         else if (ddl_MetricType.Value == "Count")
@@ -297,7 +296,7 @@ namespace RalvaVik.Recommendation
 
                             var filterFieldOptions = fieldNames.ToList().Select(rule => new Option { DisplayMemeber = rule, ValueMemeber = rule }).ToList();
 
-                            (tokenBox.Options) = filterFieldOptions;
+                            tokenBox.Options = filterFieldOptions;
 
                         }
                     }
@@ -316,7 +315,7 @@ namespace RalvaVik.Recommendation
         public IEnumerable<XMIoT.Framework.Attribute> GetOutputAttributes(string endpoint, IDictionary<string, string> parameters)
         {
             config = new Configuration { Parameters = parameters };
-            return Metric.GetColumns(ParseMetricType(config[ATTRIBUTE_METRIC_TYPE]), Fields);
+            return Calculations.Calculations.GetColumns(ParseMetricType(config[ATTRIBUTE_METRIC_TYPE]), Fields);
         }
 
         public void Create(Configuration configuration)
@@ -413,7 +412,7 @@ namespace RalvaVik.Recommendation
                     // catch reports the error, so nothing is published for that poll.
                     var newAlert = new Calculations.Alert((DateTime)alert.CreatedTime);
                     newAlert.AddEntry("CreatedTime", alert.CreatedTime, (DateTime)alert.CreatedTime);
-                    newAlert.AddEntry("ResolvedTime", alert.ResolvedTime, ((DateTime?)alert.ResolvedTime));
+                    newAlert.AddEntry("ResolvedTime", alert.ResolvedTime, alert.ResolvedTime);
 
                     foreach (var controlValue in alert.ControlValue)
                     {
@@ -493,7 +492,7 @@ namespace RalvaVik.Recommendation
                     // it, and the result is measured from now, so it is less than 56 by the days
                     // left until that Sunday.
                     var startOfWeek = StartOfWeek(now, DayOfWeek.Monday);
-                    DateTime end = startOfWeek.AddDays((6));
+                    DateTime end = startOfWeek.AddDays(6);
                     var startDate = end.AddDays(-7 * numDays);
 
                     return (now - startDate).Days;

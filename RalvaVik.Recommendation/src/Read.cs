@@ -591,10 +591,9 @@ namespace RalvaVik.Recommendation
                 // poll failure. An empty value means 0 days.
                 var lastXDays = string.IsNullOrWhiteSpace(config[ATTRIBUTE_LAST_X_DAYS]) ? 0 : int.Parse(config[ATTRIBUTE_LAST_X_DAYS]);
                 var statusFilter = !string.IsNullOrWhiteSpace(config[ATTRIBUTE_STATUS_FILTER]) ? (int?)int.Parse(config[ATTRIBUTE_STATUS_FILTER]) : null;
-                int? statusFilterValue = statusFilter;
                 // A negative status means no filter. Otherwise any non-zero status maps to true
                 // and zero maps to false when filtering resolved or unresolved alerts.
-                var alerts = appDesignerApi.GetRecommendationAlerts(rules.Select(r => r.Id).ToList(), (statusFilterValue == null || statusFilterValue < 0) ? (bool?)null : Convert.ToBoolean(statusFilterValue), lastXDays: lastXDays, filter: config[ATTRIBUTE_FILTER]);
+                var alerts = appDesignerApi.GetRecommendationAlerts(rules.Select(r => r.Id).ToList(), (statusFilter == null || statusFilter < 0) ? (bool?)null : Convert.ToBoolean(statusFilter), lastXDays: lastXDays, filter: config[ATTRIBUTE_FILTER]);
 
                 // A missing field list means every control of the selected rules, as in
                 // GetOutputAttributes.

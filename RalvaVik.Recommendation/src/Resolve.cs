@@ -102,13 +102,13 @@ namespace RalvaVik.Recommendation
                 key = KeySetting.Value;
             }
 
-            var AttributName = settings.Find(ATTRIBUTE_ALERT_ID) as DropDown;
+            var alertIdSetting = settings.Find(ATTRIBUTE_ALERT_ID) as DropDown;
 
-            AttributName.Options = this.GetOutputAttributes(null, parameters).Select(i => new Option() { DisplayMemeber = i.Name, ValueMemeber = i.Name })?.ToList() ?? new List<Option>();
+            alertIdSetting.Options = this.GetOutputAttributes(null, parameters).Select(i => new Option() { DisplayMemeber = i.Name, ValueMemeber = i.Name })?.ToList() ?? new List<Option>();
             // Clears a stored selection that no longer matches any attribute from the parent, so a
             // stale field name is not kept.
-            if (!AttributName.Options.Any(c => c.ValueMemeber == AttributName.Value))
-                AttributName.Value = "";
+            if (!alertIdSetting.Options.Any(c => c.ValueMemeber == alertIdSetting.Value))
+                alertIdSetting.Value = "";
 
             return settings.ToString();
         }

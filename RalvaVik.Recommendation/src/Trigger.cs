@@ -118,17 +118,17 @@ namespace RalvaVik.Recommendation
             url.Required = url.Visible = key.Visible = key.Required = !useConnVars.Value;
             urlVar.Required = keyVar.Visible = keyVar.Required = urlVar.Visible = useConnVars.Value;
 
-            string url2;
-            string key2;
+            string urlValue;
+            string keyValue;
             if (useConnVars.Value)
             {
-                url2 = GetVariableValue(urlVar.Value, false);
-                key2 = GetVariableValue(keyVar.Value, true);
+                urlValue = GetVariableValue(urlVar.Value, false);
+                keyValue = GetVariableValue(keyVar.Value, true);
             }
             else
             {
-                url2 = url.Value;
-                key2 = key.Value;
+                urlValue = url.Value;
+                keyValue = key.Value;
             }
 
             var EntityIdAttribute = (DropDown)settings.Find(ATTRIBUTE_ENTITY_ID);
@@ -674,22 +674,22 @@ namespace RalvaVik.Recommendation
         }
         public string[] Validate(IDictionary<string, string> parameters)
         {
-            int codeSend = 1;
+            int errorCount = 1;
             List<string> errors = new List<string>();
 
             config = new Configuration { Parameters = parameters };
 
             // Errors are numbered in the order they are found, starting at 1.
             if (string.IsNullOrWhiteSpace(Url))
-                errors.Add($"Error {codeSend++}: App Designer URL is not specified.");
+                errors.Add($"Error {errorCount++}: App Designer URL is not specified.");
             if (string.IsNullOrWhiteSpace(Key))
-                errors.Add($"Error {codeSend++}: App Designer Key is not specified.");
+                errors.Add($"Error {errorCount++}: App Designer Key is not specified.");
 
             if (string.IsNullOrWhiteSpace(config[ATTRIBUTE_ENTITY_ID]))
-                errors.Add($"Error {codeSend++}: Entity Identifier is not specified.");
+                errors.Add($"Error {errorCount++}: Entity Identifier is not specified.");
             else if (!GetParentOutputs().Any(a => a.Name == config[ATTRIBUTE_ENTITY_ID]))
             {
-                errors.Add($"Error {codeSend++}: Entity Identifier is not found in Input payload.");
+                errors.Add($"Error {errorCount++}: Entity Identifier is not found in Input payload.");
             }
 
             return errors.ToArray();

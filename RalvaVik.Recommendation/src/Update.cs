@@ -88,9 +88,9 @@ namespace RalvaVik.Recommendation
                 key = keyAttribute.Value;
             }
 
-            var recommandationGroup = settings.Find(GROUP_RECOMMENDATION_ID) as XMIoT.Framework.Settings.Group;
-            recommandationGroup.Visible = !string.IsNullOrWhiteSpace(url) && !string.IsNullOrWhiteSpace(key);
-            if (recommandationGroup.Visible)
+            var recommendationGroup = settings.Find(GROUP_RECOMMENDATION_ID) as XMIoT.Framework.Settings.Group;
+            recommendationGroup.Visible = !string.IsNullOrWhiteSpace(url) && !string.IsNullOrWhiteSpace(key);
+            if (recommendationGroup.Visible)
             {
                 var recommendationIdAttribute = settings.Find(ATTRIBUTE_RECOMMENDATION_ID) as XMIoT.Framework.Settings.DropDown;
 
@@ -315,24 +315,24 @@ namespace RalvaVik.Recommendation
             // Errors are numbered from 1 in the order found, e.g. a missing URL and a missing rule
             // give "Error 1" and "Error 2".
             int errorCount = 1;
-            List<string> lst = new List<string>();
+            List<string> errors = new List<string>();
 
             // Replaces config so the Url and Key properties read the parameters being validated.
             this.config = new XMIoT.Framework.Configuration() { Parameters = parameters };
 
             if (string.IsNullOrWhiteSpace(this.Url))
-                lst.Add(string.Format("Error {0}: App Designer URL is not specified.", errorCount++));
+                errors.Add(string.Format("Error {0}: App Designer URL is not specified.", errorCount++));
 
             if (string.IsNullOrWhiteSpace(this.Key))
-                lst.Add(string.Format("Error {0}: App Designer Key is not specified.", errorCount++));
+                errors.Add(string.Format("Error {0}: App Designer Key is not specified.", errorCount++));
 
             if (string.IsNullOrWhiteSpace(config[ATTRIBUTE_RECOMMENDATION_ID]))
-                lst.Add(string.Format("Error {0}: Recommendation is not selected.", errorCount++));
+                errors.Add(string.Format("Error {0}: Recommendation is not selected.", errorCount++));
 
             if (string.IsNullOrWhiteSpace(config[ATTRIBUTE_RULE_IDS]))
-                lst.Add(string.Format("Error {0}: Rules are not specified.", errorCount++));
+                errors.Add(string.Format("Error {0}: Rules are not specified.", errorCount++));
 
-            return lst.ToArray();
+            return errors.ToArray();
         }
     }
 

@@ -119,7 +119,7 @@ namespace RalvaVik.Recommendation.Calculations
                 }
             }
 
-            return count == 0 ? (double?)null : total / (double)count;
+            return count == 0 ? (double?)null : total / count;
         }
 
         /// <summary>
